@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Automation.Peers;
+using System.Windows.Controls;
+using System.Windows.Forms;
+
+
+using CreativeQuickControl;
+using CTCommonLib;
+
+namespace WelleTro
+{
+    public partial class VoiceMorphPageControl : CTPageControl
+    {
+
+    }
+}
