@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using CTCmLib;
-using CTAudEpLibrary;
+using static CTAudEpLibrary;
 
 namespace FenvoNia
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using CTCmLib;
-using CTAudEpLibrary;
+using static CTAudEpLibrary;
 
 namespace FenvoNia
 {
@@ -124,7 +124,7 @@ namespace FenvoNia
 
                 // A device that has no permission feature is treated as always permitted. A device
                 // that has one but fails the read is treated as not permitted.
-                if (BSCtrl.ValidateFeatureID(FeatureID.ControlPermissionEnable) == FeatureAvailability.Available)
+                if (BSCtrl.ValidateFeatureID(FeatureID.ControlPermissionEnable) == FeatureAvailability.Supported)
                 {
                     bool Value = false;
 

@@ -3,6 +3,55 @@ using System;
 namespace FenvoNia
 {
 
+  /// <summary>
+  /// Enumerations of AudioPromptControlMode ID
+  /// </summary>
+  public enum AudioPromptControlModeID : uint
+  {
+    VoiceTones = 0,
+    Tones = 1,
+    None = 2,
+  }
+
+  public enum CTDCRetCode
+  {
+    RetCode_Success,
+    RetCode_Fail
+  }
+
+  /// <summary>
+  /// Delegate type for device control feature change notifications.
+  /// </summary>
+  public delegate void DeviceControlFeatureChangedEvent(DeviceControlFeatureChangedID AChangedID, uint AFeatureID);
+
+  public enum DeviceControlFeatureChangedID
+  {
+    DevFeatureValue,
+    DeviceSettingsChanged
+  }
+
+  public enum DeviceType
+  {
+    Unknown_Device,
+    USB_HID_Device,
+    USB_SoundCore_Device,
+    PCI_SoundCore_Device
+  }
+
+  /// <summary>
+  /// Enumerations of DialogPlusMode ID
+  /// </summary>
+  public enum DialogPlusModeID : uint
+  {
+    /// <summary>
+    /// Equals to DialogPlusModeID.Normal
+    /// </summary>
+    Default = Normal,
+    Normal = 0,
+    Balanced = 1,
+    DialogFocus = 2,
+  }
+
   public enum FeatureAvailability
   {
     Supported,
@@ -63,6 +112,7 @@ namespace FenvoNia
     DeviceDisplayTimeGetTime = 200401,
     DeviceDisplayTimeSetTime = 200402,
     DeviceReset = 299901,
+    EndpointChanged = 299902,
   }
 
   /// <summary>

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using SynoVia;
 
 namespace FenvoNia
 {
@@ -237,8 +236,8 @@ namespace FenvoNia
             try
             {
                 // load preset xml
-                PresetLoadStatusID status = LoadPresetFromXML(APresetFilename, !AIsFactoryProfile, PresetList);
-                if ((status == PresetLoadStatusID.Ok)
+                PresetLoadStatusID status = LoadPresetFromXML(APresetFilename, AIsFactoryProfile, PresetList);
+                if ((status == PresetLoadStatusID.Success)
                          && (!AIsFactoryProfile))
                     PresetList.Sort(PresetComparisonFunction);
             }
@@ -495,7 +494,7 @@ namespace FenvoNia
                                         else p.PresetID = Util.ConvertStringToUInt(pid);
 
                                         p.PresetName = (info[j].Attributes.ContainsKey(strXMLName)) ? (String)info[j].Attributes[strXMLName] : "";
-                                        p.Category = (AIsFactoryPreset) ? PresetCategory.Factory : PresetCategory.Custom;
+                                        p.Category = (AIsFactoryPreset) ? PresetCategory.Factory : PresetCategory.User;
 
                                         // eq properties
                                         p.Enable = (info[j].Attributes.ContainsKey(strXMLEnable)) ? Util.ConvertStringToBool((String)info[j].Attributes[strXMLEnable]) : false;

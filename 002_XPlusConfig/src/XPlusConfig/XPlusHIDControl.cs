@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Runtime.InteropServices;
 using CTHIDRpALibrary;
-using CTAudEpLibrary;
+using static CTAudEpLibrary;
 
 namespace XPlusConfig
 {
@@ -10,7 +10,7 @@ namespace XPlusConfig
     /// Wraps one HID control object, created from the DLL next to the executable. Every public call
     /// checks bHasInitialized first and returns false or "" when the device could not be opened.
     /// </summary>
-    public class XPlusHIDControl
+    public class XPlusHIDControl : FenvoNia.BaseControl
     {
         #region "CLSID and IID"
         private const string Guid_CCTHIDRpA = "335871C5-0D55-4FF6-9CE9-F5A3479F1D1F";
@@ -27,7 +27,7 @@ namespace XPlusConfig
             // The delegate is kept in a field so it stays alive while native code holds it as a
             // callback. It must exist before CreateComObject, which registers it.
             CTHIDRpANotifyProc = new PFNCTHIDRPANOTIFYPROC(OnCTHIDRpANotify);
-            XPUtil.PrintDebug("Create XPlusHIDControl: " + Util.GetDeviceID(HWProductInfo.infoProduct.infoProductUSB.dwVendorID, HWProductInfo.infoProduct.infoProductUSB.dwProductID));
+            Util.PrintDebug("Create XPlusHIDControl: " + Util.GetDeviceID(HWProductInfo.infoProduct.infoProductUSB.dwVendorID, HWProductInfo.infoProduct.infoProductUSB.dwProductID));
             // Failures here are logged and not thrown, so a constructed object may be unusable.
             // Callers learn this only through false or empty results.
             CreateComObject(Guid_CCTHIDRpA, Guid_ICTHIDRpA);
@@ -38,20 +38,19 @@ namespace XPlusConfig
         /// </summary>
         ~XPlusHIDControl()
         {
-            XPUtil.PrintDebug("Release XPlusHIDControl: " + Util.GetDeviceID(HWProductInfo.infoProduct.infoProductUSB.dwVendorID, HWProductInfo.infoProduct.infoProductUSB.dwProductID));
+            Util.PrintDebug("Release XPlusHIDControl: " + Util.GetDeviceID(HWProductInfo.infoProduct.infoProductUSB.dwVendorID, HWProductInfo.infoProduct.infoProductUSB.dwProductID));
         }
 
         /// <summary>
         /// A second call does nothing, because ReleaseComObject checks bHasInitialized.
         /// </summary>
-        public void Uninitialize()
+        public override void Uninitialize()
         {
             ReleaseComObject();
         }
         #endregion
 
         #region "Private Member Variables"
-        protected CTPRODUCTIDINFO HWProductInfo;
         private ICTHIDRpA HIDCtrl = null;
         private string DeviceSerialNumber;
         private bool DemoMode;
@@ -66,16 +65,16 @@ namespace XPlusConfig
         #region "COM functions"
         private void CreateComObject(string ACLSGUID, string AIGUID)
         {
-            XPUtil.PrintDebug("Create COM GUID: " + ACLSGUID.ToString());
+            Util.PrintDebug("Create COM GUID: " + ACLSGUID.ToString());
             try
             {
                 Guid ClassId = new Guid(ACLSGUID);
                 Guid InterfaceId = new Guid(AIGUID);
                 string DllPath = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, CTHIDRpA_DLL);
 
-                // Ptr_Interface is set only when this returns CTINTRFC_S_OK. Otherwise HIDCtrl
+                // Ptr_Interface is set only when this returns CTINTRFCRESULT_Success. Otherwise HIDCtrl
                 // stays null and bHasInitialized stays false.
-                if (CTIntrfuLibrary.CTCreateInstanceEx(ref ClassId, System.IntPtr.Zero, 0, ref InterfaceId, null, null, DllPath, null, ref Ptr_Interface) == CTIntrfuLibrary.CTINTRFCRESULT.CTINTRFC_S_OK)
+                if (CTIntrfuLibrary.CTCreateInstanceEx(ref ClassId, System.IntPtr.Zero, 0, ref InterfaceId, null, null, DllPath, null, ref Ptr_Interface) == CTIntrfuLibrary.CTINTRFCRESULT.CTINTRFCRESULT_Success)
                 {
                     HIDCtrl = (CTHIDRpALibrary.ICTHIDRpA)System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(Ptr_Interface);
                     if (InitializeHIDCtrl(HWProductInfo.infoProduct.infoProductUSB.dwVendorID, HWProductInfo.infoProduct.infoProductUSB.dwProductID, DeviceSerialNumber))
@@ -90,13 +89,13 @@ namespace XPlusConfig
             }
             catch (Exception ex)
             {
-                XPUtil.PrintDebug("COM initialization fail: " + ex.Message);
+                Util.PrintDebug("COM initialization fail: " + ex.Message);
             }
         }
 
         private void ReleaseComObject()
         {
-            XPUtil.PrintDebug("Release COM: " + Guid_CCTHIDRpA);
+            Util.PrintDebug("Release COM: " + Guid_CCTHIDRpA);
             // Nothing is released unless initialization fully succeeded.
             if (bHasInitialized)
             {
@@ -154,22 +153,22 @@ namespace XPlusConfig
                         // The IDs are cut to 16 bits, so 0x12345 becomes 0x2345. Zero report
                         // lengths are passed for both buffers.
                         bOpened = (HIDCtrl.Open((UInt16)AVenderID, (UInt16)AProductID, ADeviceSerialNumber, InputReportLen, FeatureReportLen, null, ref ppOutputHandle, (uint)flags) == HRESULT.S_OK);
-                        XPUtil.PrintDebug("HIDCtrl.Open result: " + bOpened.ToString());
+                        Util.PrintDebug("HIDCtrl.Open result: " + bOpened.ToString());
                     }
                 }
                 else
                 {
-                    XPUtil.PrintDebug("HIDCtrl.Initialize failed");
+                    Util.PrintDebug("HIDCtrl.Initialize failed");
                 }
             }
             catch (Exception ex)
             {
-                XPUtil.PrintDebug(ex.Message);
+                Util.PrintDebug(ex.Message);
             }
             return bOpened;
         }
 
-        public string GetProductName()
+        public override string GetProductName()
         {
             if (bHasInitialized == false)
             {
@@ -190,7 +189,7 @@ namespace XPlusConfig
             }
             catch (Exception ex)
             {
-                XPUtil.PrintDebug(ex.Message);
+                Util.PrintDebug(ex.Message);
             }
 
             return ProductName;
@@ -357,7 +356,7 @@ namespace XPlusConfig
             }
             catch (Exception ex)
             {
-                XPUtil.PrintDebug(ex.Message);
+                Util.PrintDebug(ex.Message);
             }
 
             return ret;
@@ -382,7 +381,7 @@ namespace XPlusConfig
             }
             catch (Exception ex)
             {
-                XPUtil.PrintDebug(ex.Message);
+                Util.PrintDebug(ex.Message);
             }
 
             Marshal.FreeHGlobal(pDestNonMgData);
@@ -405,7 +404,7 @@ namespace XPlusConfig
             }
             catch (Exception ex)
             {
-                XPUtil.PrintDebug(ex.Message);
+                Util.PrintDebug(ex.Message);
             }
 
             Marshal.FreeHGlobal(pDestNonMgData);
@@ -433,7 +432,7 @@ namespace XPlusConfig
             }
             catch (Exception ex)
             {
-                XPUtil.PrintDebug(ex.Message);
+                Util.PrintDebug(ex.Message);
             }
 
             Marshal.FreeHGlobal(pDestNonMgData);
@@ -448,7 +447,7 @@ namespace XPlusConfig
         /// </summary>
         private int OnCTHIDRpANotify(CTHIDRPANOTIFYPROCMSG msgCTHIDRpANotifyProc, IntPtr lparamCTHIDRpANotifyProcData, IntPtr lparamUserData)
         {
-            XPUtil.PrintDebug(msgCTHIDRpANotifyProc.ToString());
+            Util.PrintDebug(msgCTHIDRpANotifyProc.ToString());
             return 0;
         }
         #endregion
