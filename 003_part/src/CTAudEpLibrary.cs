@@ -546,6 +546,9 @@ public class CTAudEpLibrary
         CTAUDMISC_DefaultCreativeDevice = 0x10,
         CTAUDMISC_AllowSetAsWindowsDefaultDevice = 0x20,
         CTAUDMISC_DoNotListFollowWindowsDefaultInDeviceSelection = 0x40,
+        CTAUDMISC_NAME_ADAPTER_CTAUDDEVICEEX = 0x100,
+        CTAUDMISC_ONLY_SUPPORTED_PDT = 0x200,
+        CTAUDMISC_SUPPORTDEVICECONTROL = 0x400,
         CTAUDMISC_DoNotNeedToCheckForCADISupportedDevices = 0x4000000,
         CTAUDMISC_DeviceMustBeSupportedByCreativeSoundCoreAPI = 0x8000000,
         CTAUDMISC_CreativeProprietaryCOMInterface = 0x80000000,
@@ -741,7 +744,7 @@ public class CTAudEpLibrary
         CTAUDENDPOINTPROPKEY_DeviceFormat = 0x80,
     }
 
-    public enum CTPRODUCTIDTYPE : uint { CTPRODUCTIDTYPE_Unknown, CTPRODUCTIDTYPE_CTL, CTPRODUCTIDTYPE_PCI, CTPRODUCTIDTYPE_USB, CTPRODUCTIDTYPE_HDA }
+    public enum CTPRODUCTIDTYPE : uint { CTPRODUCTIDTYPE_Unknown, CTPRODUCTIDTYPE_CTL, CTPRODUCTIDTYPE_PCI, CTPRODUCTIDTYPE_USB, CTPRODUCTIDTYPE_HDA, CTPRODUCTIDTYPE_MSUAM }
 
     /// <summary>
     /// Values are implicit, 0 through 13. Their order is their wire value.
@@ -812,7 +815,7 @@ public class CTAudEpLibrary
     }
 
     /// <summary>
-    /// The messages are 0 through 4, and Unknown is uint.MaxValue.
+    /// The messages are 0 through 6, and Unknown is uint.MaxValue.
     /// </summary>
     public enum CTREGISTERNOTIFYPROCMSG : uint
     {
@@ -821,6 +824,8 @@ public class CTAudEpLibrary
         CTREGISTERNOTIFYPROCMSG_DeviceRemoved,
         CTREGISTERNOTIFYPROCMSG_DeviceStateChanged,
         CTREGISTERNOTIFYPROCMSG_PropertyValueChanged,
+        CTREGISTERNOTIFYPROCMSG_REQEUSTINGNEWADAPTERSTART,
+        CTREGISTERNOTIFYPROCMSG_REQEUSTINGNEWADAPTERDONE,
         CTREGISTERNOTIFYPROCMSG_Unknown = uint.MaxValue,
     }
 

@@ -28,12 +28,12 @@ namespace WelleTro
             CTAudEpLibrary.CTAUDMISC LAudioMisc = CTAudEpLibrary.CTAUDMISC.CTAUDMISC_NAME_ADAPTER_CTAUDDEVICEEX;
 
             // Only plugged endpoints count when the last selection is restored.
-            CTAudEpLibrary.CTAUDENDPOINTSTATE ALastSelectedMask = CTAudEpLibrary.CTAUDENDPOINTSTATE.CTAUDENDPOINTSTATE_PLUGGED;
+            CTAudEpLibrary.CTAUDENDPOINTSTATE ALastSelectedMask = CTAudEpLibrary.CTAUDENDPOINTSTATE.CTAUDENDPOINTSTATE_Active;
 
             if (CTAudEpLibrary.CTGetLastSelectedAudioAdapterEx3(AppID, ALastSelectedMask,
                                                                 (uint)LAudioMisc, ref LAdapter,
-                                                                CTAudEpLibrary.CTAUDENDPOINTDATAFLOW.CTAUDENDPOINTDATAFLOW_ALL,
-                                                                ref LAudioEndpoints) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_SUCCESS)
+                                                                CTAudEpLibrary.CTAUDENDPOINTDATAFLOW.CTAUDENDPOINTDATAFLOW_All,
+                                                                ref LAudioEndpoints) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_Success)
             {
                 // A successful call can still leave no friendly name when nothing was chosen
                 // before. The first supported adapter is then taken and saved as the new choice
@@ -68,7 +68,7 @@ namespace WelleTro
                             string AppID,
                             string AAudioAdapterName)
         {
-            return CTAudEpLibrary.CTSetAudioAdapter(AAudioAdapterName, AppID) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_SUCCESS;
+            return CTAudEpLibrary.CTSetAudioAdapter(AAudioAdapterName, AppID) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_Success;
         }
 
         public static bool GetSupportedAdapterList(
@@ -90,11 +90,11 @@ namespace WelleTro
             CTAudEpLibrary.CTAUDADAPTERCOLLECTION LAudioAdapterCollection = new CTAudEpLibrary.CTAUDADAPTERCOLLECTION();
             LAudioAdapterCollection.dwSizePerArrayElement = (uint)Marshal.SizeOf(typeof(CTAudEpLibrary.CTAUDADAPTER));
 
-            CTAudEpLibrary.CTAUDMANUFACTURER AAudioDeviceManuf = CTAudEpLibrary.CTAUDMANUFACTURER.CTAUDMANUFACTURER_CREATIVE;
+            CTAudEpLibrary.CTAUDMANUFACTURER AAudioDeviceManuf = CTAudEpLibrary.CTAUDMANUFACTURER.CTAUDMANUFACTURER_Creative;
 
             CTAudEpLibrary.CTAUDMISC LAudioMisc = CTAudEpLibrary.CTAUDMISC.CTAUDMISC_NAME_ADAPTER_CTAUDDEVICEEX;
 
-            CTAudEpLibrary.CTAUDENDPOINTSTATE AEndpointState = CTAudEpLibrary.CTAUDENDPOINTSTATE.CTAUDENDPOINTSTATE_PLUGGED;
+            CTAudEpLibrary.CTAUDENDPOINTSTATE AEndpointState = CTAudEpLibrary.CTAUDENDPOINTSTATE.CTAUDENDPOINTSTATE_Active;
             CTAudEpLibrary.CTPROPRIETARYAPOOUTPUTEFFECTTYPECOLLECTION LProprietaryApOutputEffectTypeCollection = new CTAudEpLibrary.CTPROPRIETARYAPOOUTPUTEFFECTTYPECOLLECTION();
             // Zero effect types are passed so that adapters are not filtered by proprietary
             // effects.
@@ -106,7 +106,7 @@ namespace WelleTro
             if (CTAudEpLibrary.CTGetAudioAdaptersEx6((uint)AAudioDeviceManuf, (uint)LAudioMisc, AEndpointState, true,
                                   ref LProprietaryApOutputEffectTypeCollection,
                                   ref LProprietaryApInputEffectTypeCollection,
-                                  ref LCTProductIDInfoCollection, ref LAudioAdapterCollection) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_SUCCESS)
+                                  ref LCTProductIDInfoCollection, ref LAudioAdapterCollection) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_Success)
             {
                 IntPtr LArrayPtr = LAudioAdapterCollection.pCTAudAdapterArray;
                 for (int i = 0; i < LAudioAdapterCollection.dwCount; ++i)
@@ -207,7 +207,7 @@ namespace WelleTro
                                                    ref LProprietaryApInputEffectTypeCollection,
                                                    ref LCTProductIDInfoCollection,
                                                    ref LAudioEndpointCollection
-                                                ) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_SUCCESS)
+                                                ) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_Success)
             {
                 IntPtr LArrayPtr = LAudioEndpointCollection.pCTAudEndpointArray;
                 for (int i = 0; i < LAudioEndpointCollection.dwCount; ++i)

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Management;
 using System.Runtime.InteropServices;
 using System.Windows.Threading;
+using CTCmLib;
 
 namespace WelleTro
 {
@@ -67,7 +68,7 @@ namespace WelleTro
             // it. If it were a local, the garbage collector could reclaim it while the library can
             // still call it.
             DeviceChangedNotifyProc = new CTAudEpLibrary.PFNCTREGISTERNOTIFYPROC(OnDeviceChangedNotifyCallback);
-            if (CTAudEpLibrary.CTRegisterNotificationCallback(DeviceChangedNotifyProc, 0, ref DeviceChangedNotifyHandle) != CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_SUCCESS)
+            if (CTAudEpLibrary.CTRegisterNotificationCallback(DeviceChangedNotifyProc, 0, ref DeviceChangedNotifyHandle) != CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_Success)
             {
                 // A failed registration leaves the handle at zero. From then on no plug or unplug
                 // callbacks arrive, and the finalizer skips unregistering.
@@ -84,7 +85,7 @@ namespace WelleTro
         {
             if (DeviceChangedNotifyHandle != IntPtr.Zero)
             {
-                if (CTAudEpLibrary.CTUnregisterNotificationCallback(DeviceChangedNotifyHandle) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_SUCCESS)
+                if (CTAudEpLibrary.CTUnregisterNotificationCallback(DeviceChangedNotifyHandle) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_Success)
                 {
                     DeviceChangedNotifyHandle = IntPtr.Zero;
                 }
@@ -120,7 +121,7 @@ namespace WelleTro
             // returned to the library before the change has been handled.
             App.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new AudEpUtil.AudEpDeviceChangedNotifyProc(HandleDeviceChangedNotifyCallback), msgCTRegisterNotifyProc, AData);
 
-            return CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_SUCCESS;
+            return CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_Success;
         }
 
         private void HandleDeviceChangedNotifyCallback(CTAudEpLibrary.CTREGISTERNOTIFYPROCMSG ANotifyProcMsg, CTAudEpLibrary.CTREGISTERNOTIFYPROC_DATA AData)
@@ -144,19 +145,19 @@ namespace WelleTro
             {
                 // Default-change, add and remove messages are only logged. Only state changes
                 // update device state.
-                case CTAudEpLibrary.CTREGISTERNOTIFYPROCMSG.CTREGISTERNOTIFYPROCMSG_DEFAULTADAPTERCHANGED:
+                case CTAudEpLibrary.CTREGISTERNOTIFYPROCMSG.CTREGISTERNOTIFYPROCMSG_DefaultDeviceChanged:
                     Util.PrintDebug("Default Device Changed:" + ADeviceID);
                     break;
 
-                case CTAudEpLibrary.CTREGISTERNOTIFYPROCMSG.CTREGISTERNOTIFYPROCMSG_ADAPTERADDED:
+                case CTAudEpLibrary.CTREGISTERNOTIFYPROCMSG.CTREGISTERNOTIFYPROCMSG_DeviceAdded:
                     Util.PrintDebug("Device Added:" + ADeviceID);
                     break;
 
-                case CTAudEpLibrary.CTREGISTERNOTIFYPROCMSG.CTREGISTERNOTIFYPROCMSG_ADAPTERREMOVED:
+                case CTAudEpLibrary.CTREGISTERNOTIFYPROCMSG.CTREGISTERNOTIFYPROCMSG_DeviceRemoved:
                     Util.PrintDebug("Device Removed:" + ADeviceID);
                     break;
 
-                case CTAudEpLibrary.CTREGISTERNOTIFYPROCMSG.CTREGISTERNOTIFYPROCMSG_ADAPTERSTATECHANGED:
+                case CTAudEpLibrary.CTREGISTERNOTIFYPROCMSG.CTREGISTERNOTIFYPROCMSG_DeviceStateChanged:
                     Util.PrintDebug("Device State Changed:" + ADeviceID);
                     HandleDeviceStateChanged(ADeviceID, AData.stateAudEndpoint);
                     break;
@@ -308,7 +309,7 @@ namespace WelleTro
                 // The permission-dependent flag is cleared before the event handler is unhooked.
                 // Any change notification this raises still reaches OnDeviceControlFeatureChanged
                 // while the control is being torn down.
-                DeviceCtrl.SetFeatureValue(FenvoNia.FeatureID.FID_CAPX_PermissionDevCtrlDependent, false);
+                DeviceCtrl.SetFeatureValue(FenvoNia.FeatureID.ControlPermissionEnable, false);
                 DeviceCtrl.DeviceControlFeatureChanged -= new FenvoNia.DeviceControlFeatureChangedEvent(OnDeviceControlFeatureChanged);
                 DeviceCtrl.Uninitialize();
                 DeviceCtrl = null;
@@ -397,7 +398,7 @@ namespace WelleTro
             if (CurrentEndpointList.Count > 0)
             {
                 Boolean ASkipCryptoServices = false;
-                if (CTAudEpLibrary.CTGetProductIDInfoOfAudioEndpoint(CurrentEndpointList[0].lpwszID, ASkipCryptoServices, ref AProductInfo, ref ASerialNumber) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_SUCCESS)
+                if (CTAudEpLibrary.CTGetProductIDInfoOfAudioEndpoint(CurrentEndpointList[0].lpwszID, ASkipCryptoServices, ref AProductInfo, ref ASerialNumber) == CTAudEpLibrary.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_Success)
                 {
                     Util.PrintDebug("Device serial number: " + ASerialNumber);
                 }
@@ -422,10 +423,10 @@ namespace WelleTro
                 unchecked
                 {
                     AudEpUtil.GetEndpointList(CurrentDeviceInfo.DeviceID,
-                                              CTAudEpLibrary.CTAUDENDPOINTDATAFLOW.CTAUDENDPOINTDATAFLOW_ALL,
+                                              CTAudEpLibrary.CTAUDENDPOINTDATAFLOW.CTAUDENDPOINTDATAFLOW_All,
                                               (CTAudEpLibrary.CTAUDENDPOINTTYPE)(-1),
                                               (CTAudEpLibrary.CTAUDENDPOINTSTATE)(-1),
-                                              CTAudEpLibrary.CTAUDMANUFACTURER.CTAUDMANUFACTURER_UNKNOWN,
+                                              CTAudEpLibrary.CTAUDMANUFACTURER.CTAUDMANUFACTURER_All,
                                               CTAudEpLibrary.CTAUDMISC.CTAUDMISC_SUPPORTDEVICECONTROL,
                                               CurrentEndpointList);
                 }
@@ -447,7 +448,7 @@ namespace WelleTro
             if (CurrentDeviceInfo.Equals(new StDeviceInfo()))
             {
                 // No current device, but there's a device being plugged in
-                if (AEndpointState == CTAudEpLibrary.CTAUDENDPOINTSTATE.CTAUDSTATE_ACTIVE)
+                if (AEndpointState == CTAudEpLibrary.CTAUDENDPOINTSTATE.CTAUDENDPOINTSTATE_Active)
                 {
                     CheckReinitializeCurrentDevice();
                 }
@@ -466,7 +467,7 @@ namespace WelleTro
                         CurrentEndpointList[i] = Endpoint;
 
                         // If it's just being unplugged, reinitialize the current device
-                        if ((AEndpointState != CTAudEpLibrary.CTAUDENDPOINTSTATE.CTAUDSTATE_ACTIVE) && CheckReinitializeCurrentDevice())
+                        if ((AEndpointState != CTAudEpLibrary.CTAUDENDPOINTSTATE.CTAUDENDPOINTSTATE_Active) && CheckReinitializeCurrentDevice())
                         {
                             AChanged = false;
                         }
@@ -487,7 +488,7 @@ namespace WelleTro
             bool AStillConnected = false;
             for (int i = 0; i < CurrentEndpointList.Count; i++)
             {
-                if (CurrentEndpointList[i].stateCTAudEndpoint == CTAudEpLibrary.CTAUDENDPOINTSTATE.CTAUDSTATE_ACTIVE)
+                if (CurrentEndpointList[i].stateCTAudEndpoint == CTAudEpLibrary.CTAUDENDPOINTSTATE.CTAUDENDPOINTSTATE_Active)
                 {
                     AStillConnected = true;
                     break;
@@ -519,10 +520,10 @@ namespace WelleTro
         public string GetFirmwareVersion()
         {
             string retString = "";
-            if (SupportFeatureID(FenvoNia.FeatureID.FID_MAINF_FirmwareVersion))
+            if (SupportFeatureID(FenvoNia.FeatureID.FirmwareVersion))
             {
                 string AValue = "";
-                if (GetFeatureValue(FenvoNia.FeatureID.FID_MAINF_FirmwareVersion, ref AValue))
+                if (GetFeatureValue(FenvoNia.FeatureID.FirmwareVersion, ref AValue))
                 {
                     retString = AValue;
                 }
@@ -553,7 +554,7 @@ namespace WelleTro
                 // CheckVersion is evaluated first, so BindHardware is never called for a library
                 // version it rejects.
                 if (DeviceCtrl.CheckVersion(CTDCVersion) &&
-                    (ADCResult = DeviceCtrl.BindHardware(CurrentProductInfo, CurrentDeviceSerialNumber, CurrentEndpointList, true)) == FenvoNia.CTDCRetCode.DLDC_BindHardwareResult_Success)
+                    (ADCResult = DeviceCtrl.BindHardware(CurrentProductInfo, CurrentDeviceSerialNumber, CurrentEndpointList, true)) == FenvoNia.CTDCRetCode.RetCode_Success)
                 {
                     // The feature-changed handler is attached only after a successful bind.
                     // ReleaseDeviceControl detaches it, so each binding holds exactly one
@@ -599,11 +600,11 @@ namespace WelleTro
         private void OnDeviceControlFeatureChanged(FenvoNia.DeviceControlFeatureChangedID AChangedID, uint AFeatureID)
         {
             FenvoNia.FeatureID ChangedFeatureID = (FenvoNia.FeatureID)AFeatureID;
-            if (ChangedFeatureID == FenvoNia.FeatureID.FID_CAPD_RestartDefault)
+            if (ChangedFeatureID == FenvoNia.FeatureID.RestoreDefault)
             {
                 HandleDeviceControlReset();
             }
-            else if (ChangedFeatureID == FenvoNia.FeatureID.FID_CAPX_PermissionDevCtrlDependent)
+            else if (ChangedFeatureID == FenvoNia.FeatureID.ControlPermissionEnable)
             {
                 UpdateDeviceControlPermission(true);
             }
@@ -611,7 +612,7 @@ namespace WelleTro
             {
                 if (FeatureStatusChanged != null)
                 {
-                    FeatureStatusChanged(AChangedID, FenvoNiaLib.GetMainFeatureID(ChangedFeatureID), ChangedFeatureID);
+                    FeatureStatusChanged(AChangedID, FenvoNia.DeviceUtil.GetMainFeatureID(ChangedFeatureID), ChangedFeatureID);
                 }
             }
         }
@@ -629,7 +630,7 @@ namespace WelleTro
         {
             if (DeviceCtrl != null)
             {
-                if (DeviceCtrl.ValidateFeatureID(FenvoNia.FeatureID.FID_CAPX_PermissionDevCtrlDependent) == FenvoNia.FeatureAvailability.FA_Supported)
+                if (DeviceCtrl.ValidateFeatureID(FenvoNia.FeatureID.ControlPermissionEnable) == FenvoNia.FeatureAvailability.Supported)
                 {
                     UpdateDeviceControlPermission(false);
                 }
@@ -657,7 +658,7 @@ namespace WelleTro
         {
             bool APermitted = true;
             if ((DeviceCtrl != null) &&
-                DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.FID_CAPX_PermissionDevCtrlDependent, ref APermitted) &&
+                DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.ControlPermissionEnable, ref APermitted) &&
                 (DeviceControlPermitted != APermitted))
             {
                 this.DeviceControlPermitted = APermitted;
@@ -688,13 +689,13 @@ namespace WelleTro
         /// </summary>
         public bool SupportFeatureMainID(FenvoNia.MainFeatureID AMainFeatureID)
         {
-            return ((DeviceCtrl != null) && (DeviceCtrl.ValidateFeatureMainID(AMainFeatureID) == FenvoNia.FeatureAvailability.FA_Supported)) ||
+            return ((DeviceCtrl != null) && (DeviceCtrl.ValidateFeatureMainID(AMainFeatureID) == FenvoNia.FeatureAvailability.Supported)) ||
                    (DemoModeEnabled);
         }
 
         public bool SupportFeatureID(FenvoNia.FeatureID AFeatureID)
         {
-            return ((DeviceCtrl != null) && (DeviceCtrl.ValidateFeatureID(AFeatureID) == FenvoNia.FeatureAvailability.FA_Supported)) ||
+            return ((DeviceCtrl != null) && (DeviceCtrl.ValidateFeatureID(AFeatureID) == FenvoNia.FeatureAvailability.Supported)) ||
                    (DemoModeEnabled);
         }
 
@@ -819,7 +820,7 @@ namespace WelleTro
             }
 
             bool RoarActive = false;
-            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.FID_MAV_RoarEnabled, ref RoarActive))
+            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.RoarEnable, ref RoarActive))
             {
                 TrackRoarEnable(RoarActive, 1);
             }
@@ -830,7 +831,7 @@ namespace WelleTro
             // Cinemania(6)
             // Personal Sound(7)
             uint AActiveSPProfileID = 0;
-            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.FID_SVO_SPActiveProfile, ref AActiveSPProfileID))
+            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.SpeakerActiveProfile, ref AActiveSPProfileID))
             {
                 TrackSpeakerActiveProfile(AActiveSPProfileID, 1);
             }
@@ -839,7 +840,7 @@ namespace WelleTro
             // 0: Auto
             // 1: Night Mode
             uint ASVPMode = 0;
-            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.FID_SVO_SmartVolumePlusMode, ref ASVPMode))
+            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.SmartVolumePlusMode, ref ASVPMode))
             {
                 TrackSmartVolumePlusMode(ASVPMode, 1);
             }
@@ -848,19 +849,19 @@ namespace WelleTro
             // 0: Near
             // 1: Far
             uint AMicSVMode = 0;
-            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.FID_MV_SmartVolume, ref AMicSVMode))
+            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.MicSmartVolumeMode, ref AMicSVMode))
             {
                 TrackMicSmartVolumeMode(AMicSVMode, 1);
             }
 
             // VoiceFocus Mode
             bool VoiceFocusActive = false;
-            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.FID_MAV_VoiceFocusEnabled, ref VoiceFocusActive))
+            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.VoiceFocusButtonEnable, ref VoiceFocusActive))
             {
                 TrackVoiceFocusEnable(VoiceFocusActive, 1);
             }
             uint AVFActiveID = 0;
-            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.FID_VEO_VFActivePreset, ref AVFActiveID))
+            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.VoiceFXActivePreset, ref AVFActiveID))
             {
                 TrackVoiceFXActivePreset(AVFActiveID, 1);
             }
@@ -868,19 +869,19 @@ namespace WelleTro
             // Personal Sound
             // Graphic EQ
             uint AGEQActiveID = 0;
-            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.FID_EQ_GEQActivePreset, ref AGEQActiveID))
+            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.GraphicEQActivePreset, ref AGEQActiveID))
             {
                 TrackGraphicEQActivePreset(AGEQActiveID, 1);
             }
 
             uint ASAMode = 0;
-            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.FID_SA_SAMode, ref ASAMode))
+            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.SurroundMode, ref ASAMode))
             {
                 TrackSurroundMode(ASAMode, 1);
             }
 
             uint ADPMode = 0;
-            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.FID_DG_DialogPlusMode, ref ADPMode))
+            if (DeviceCtrl.GetFeatureValue(FenvoNia.FeatureID.DialogPlusMode, ref ADPMode))
             {
                 TrackDialogPlusMode(ADPMode, 1);
             }
@@ -891,10 +892,10 @@ namespace WelleTro
         {
             switch (AID)
             {
-                case FenvoNia.FeatureID.FID_MAV_RoarEnabled:
+                case FenvoNia.FeatureID.RoarEnable:
                     TrackRoarEnable(AFeatureValue, 0);
                     break;
-                case FenvoNia.FeatureID.FID_MAV_VoiceFocusEnabled:
+                case FenvoNia.FeatureID.VoiceFocusButtonEnable:
                     TrackVoiceFocusEnable(AFeatureValue, 0);
                     break;
             }
@@ -907,28 +908,28 @@ namespace WelleTro
         {
             switch (AID)
             {
-                case FenvoNia.FeatureID.FID_SVO_SPActiveProfile:
+                case FenvoNia.FeatureID.SpeakerActiveProfile:
                     TrackSpeakerActiveProfile(AFeatureValue, 0);
                     break;
-                case FenvoNia.FeatureID.FID_SVO_SmartVolumePlusMode:
+                case FenvoNia.FeatureID.SmartVolumePlusMode:
                     TrackSmartVolumePlusMode(AFeatureValue, 0);
                     break;
-                case FenvoNia.FeatureID.FID_MV_SmartVolume:
+                case FenvoNia.FeatureID.MicSmartVolumeMode:
                     TrackMicSmartVolumeMode(AFeatureValue, 0);
                     break;
-                case FenvoNia.FeatureID.FID_VEO_VFActivePreset:
+                case FenvoNia.FeatureID.VoiceFXActivePreset:
                     TrackVoiceFXActivePreset(AFeatureValue, 0);
                     break;
-                case FenvoNia.FeatureID.FID_EQ_GEQActivePreset:
+                case FenvoNia.FeatureID.GraphicEQActivePreset:
                     TrackGraphicEQActivePreset(AFeatureValue, 0);
                     break;
-                case FenvoNia.FeatureID.FID_SA_SAMode:
+                case FenvoNia.FeatureID.SurroundMode:
                     TrackSurroundMode(AFeatureValue, 0);
                     break;
-                case FenvoNia.FeatureID.FID_DG_DialogPlusMode:
+                case FenvoNia.FeatureID.DialogPlusMode:
                     TrackDialogPlusMode(AFeatureValue, 0);
                     break;
-                case FenvoNia.FeatureID.FID_SVO_AudioPromptControl:
+                case FenvoNia.FeatureID.AudioPromptControlActiveMode:
                     TrackAudioPromptMode(AFeatureValue, 0);
                     break;
             }
@@ -970,37 +971,37 @@ namespace WelleTro
             string AActionLabel = "";
             switch (AActiveProfileID)
             {
-                case FenvoNia.ProfileID.PID_1:
+                case FenvoNia.ProfileID.WelleTro:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbWelleTro;
                         break;
                     }
-                case FenvoNia.ProfileID.PID_2:
+                case FenvoNia.ProfileID.LiveConcert:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbLiveConcert;
                         break;
                     }
-                case FenvoNia.ProfileID.PID_3:
+                case FenvoNia.ProfileID.AudiophileBliss:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbAudiophileBliss;
                         break;
                     }
-                case FenvoNia.ProfileID.PID_4:
+                case FenvoNia.ProfileID.GameOn:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbGameOn;
                         break;
                     }
-                case FenvoNia.ProfileID.PID_5:
+                case FenvoNia.ProfileID.SonicBass:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbSonicBass;
                         break;
                     }
-                case FenvoNia.ProfileID.PID_6:
+                case FenvoNia.ProfileID.Cinemania:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbCinemania;
                         break;
                     }
-                case FenvoNia.ProfileID.PID_7:
+                case FenvoNia.ProfileID.PersonalSound:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbPersonalSound;
                         break;
@@ -1019,12 +1020,12 @@ namespace WelleTro
             string AActionLabel = "";
             switch (ASVPModeID)
             {
-                case FenvoNia.SmartVolumePlusModeID.SVPMODE_Auto:
+                case FenvoNia.SmartVolumePlusModeID.Auto:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbAuto;
                         break;
                     }
-                case FenvoNia.SmartVolumePlusModeID.SVPMODE_Night:
+                case FenvoNia.SmartVolumePlusModeID.NightMode:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbNightmode;
                         break;
@@ -1043,12 +1044,12 @@ namespace WelleTro
             string AActionLabel = "";
             switch (AMicSVModeID)
             {
-                case FenvoNia.MicSmartVolumeModeID.MICSVMODE_Near:
+                case FenvoNia.MicSmartVolumeModeID.Near:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbNear;
                         break;
                     }
-                case FenvoNia.MicSmartVolumeModeID.MICSVMODE_Far:
+                case FenvoNia.MicSmartVolumeModeID.Far:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbFar;
                         break;
@@ -1067,98 +1068,96 @@ namespace WelleTro
             string AActionLabel = "";
             switch (AVoiceFXPreseID)
             {
-                case FenvoNia.VoiceFXPresetID.VFXPID_Neutral:
+                case FenvoNia.VoiceFXPresetID.Neutral:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbNeutral;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Male:
+                case FenvoNia.VoiceFXPresetID.Male:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbMale;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Female:
+                case FenvoNia.VoiceFXPresetID.Female:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbFemale;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Kid:
+                case FenvoNia.VoiceFXPresetID.Kid:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbKid;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Elderly:
+                case FenvoNia.VoiceFXPresetID.Elderly:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbElderly;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_DeepVoice:
+                case FenvoNia.VoiceFXPresetID.DeepVoice:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbDeepVoice;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Yell:
+                case FenvoNia.VoiceFXPresetID.Yell:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbYell;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Unstable:
+                case FenvoNia.VoiceFXPresetID.Unstable:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbUnstable;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Emo:
+                case FenvoNia.VoiceFXPresetID.Emo:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbEmo;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Elf:
+                case FenvoNia.VoiceFXPresetID.Elf:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbElf;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Dwarf:
+                case FenvoNia.VoiceFXPresetID.Dwarf:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbDwarf;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Demon:
+                case FenvoNia.VoiceFXPresetID.Demon:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbDemon;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Infiltrator:
+                case FenvoNia.VoiceFXPresetID.InFiltrator:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbInfiltrator;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Brute:
+                case FenvoNia.VoiceFXPresetID.Brute:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbBrute;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Orc:
+                case FenvoNia.VoiceFXPresetID.Orc:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbOrc;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Derp:
+                case FenvoNia.VoiceFXPresetID.Marine:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbMarine;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Chipmunk:
+                case FenvoNia.VoiceFXPresetID.Chipmunk:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbChipmunk;
                         break;
                     }
-                case FenvoNia.VoiceFXPresetID.VFXPID_Robot:
+                case FenvoNia.VoiceFXPresetID.Robot:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbRobot;
                         break;
                     }
-                // A customized voice preset is not reported.
-                case FenvoNia.VoiceFXPresetID.VFXPID_Customized:
                 default:
                     {
                         return;
@@ -1174,87 +1173,87 @@ namespace WelleTro
             switch (AGEQPreseID)
             {
                 // In contrast to voice presets, a custom EQ is reported with its own label.
-                case FenvoNia.GraphicEQPresetID.GEQPID_Customized:
+                case FenvoNia.GraphicEQPresetID.Custom:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbCustomEQ;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_Flat:
+                case FenvoNia.GraphicEQPresetID.Flat:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbFlat;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_WelleTro:
+                case FenvoNia.GraphicEQPresetID.WelleTro:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbWelleTro;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_GameOn:
+                case FenvoNia.GraphicEQPresetID.GameOn:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbGameOn;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_Cinemania:
+                case FenvoNia.GraphicEQPresetID.Cinemania:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbCinemania;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_SonicBass:
+                case FenvoNia.GraphicEQPresetID.SonicBass:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbSonicBass;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_Acoustic:
+                case FenvoNia.GraphicEQPresetID.Acoustic:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbAcoustic;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_Classical:
+                case FenvoNia.GraphicEQPresetID.Classical:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbClassical;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_Country:
+                case FenvoNia.GraphicEQPresetID.Country:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbCountry;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_Dance:
+                case FenvoNia.GraphicEQPresetID.Dance:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbDance;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_Jazz:
+                case FenvoNia.GraphicEQPresetID.Jazz:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbJazz;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_NewAge:
+                case FenvoNia.GraphicEQPresetID.NewAge:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbNewAge;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_Pop:
+                case FenvoNia.GraphicEQPresetID.Pop:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbPop;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_Rock:
+                case FenvoNia.GraphicEQPresetID.Rock:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbRock;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_Vocalist:
+                case FenvoNia.GraphicEQPresetID.Vocal:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbVocal;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_RnB:
+                case FenvoNia.GraphicEQPresetID.RnB:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbRnB;
                         break;
                     }
-                case FenvoNia.GraphicEQPresetID.GEQPID_HipHop:
+                case FenvoNia.GraphicEQPresetID.HipHop:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbHipHop;
                         break;
@@ -1273,17 +1272,17 @@ namespace WelleTro
             string AActionLabel = "";
             switch (ASAModeID)
             {
-                case FenvoNia.SurroundModeID.SAMODE_NORMAL:
+                case FenvoNia.SurroundModeID.Normal:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbNormal;
                         break;
                     }
-                case FenvoNia.SurroundModeID.SAMODE_WIDE:
+                case FenvoNia.SurroundModeID.Wide:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbWide;
                         break;
                     }
-                case FenvoNia.SurroundModeID.SAMODE_ULTRAWIDE:
+                case FenvoNia.SurroundModeID.UltraWide:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbUltraWide;
                         break;
@@ -1302,17 +1301,17 @@ namespace WelleTro
             string AActionLabel = "";
             switch (ADPModeID)
             {
-                case FenvoNia.DialogPlusModeID.DIALOGPLUSMODE_Normal:
+                case FenvoNia.DialogPlusModeID.Normal:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbNormal;
                         break;
                     }
-                case FenvoNia.DialogPlusModeID.DIALOGPLUSMODE_Balanced:
+                case FenvoNia.DialogPlusModeID.Balanced:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbBalanced;
                         break;
                     }
-                case FenvoNia.DialogPlusModeID.DIALOGPLUSMODE_DialogFocus:
+                case FenvoNia.DialogPlusModeID.DialogFocus:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbDialogFocus;
                         break;
@@ -1331,17 +1330,17 @@ namespace WelleTro
             string AActionLabel = "";
             switch (AAPModeID)
             {
-                case FenvoNia.AudioPromptControlModeID.AUDIOPROMPT_VOICE_TONES:
+                case FenvoNia.AudioPromptControlModeID.VoiceTones:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbVoiceTones;
                         break;
                     }
-                case FenvoNia.AudioPromptControlModeID.AUDIOPROMPT_TONES:
+                case FenvoNia.AudioPromptControlModeID.Tones:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbTones;
                         break;
                     }
-                case FenvoNia.AudioPromptControlModeID.AUDIOPROMPT_NONE:
+                case FenvoNia.AudioPromptControlModeID.None:
                     {
                         AActionLabel = CTGoogleAnalytic.strGALbNone;
                         break;

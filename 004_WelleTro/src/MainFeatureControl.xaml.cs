@@ -189,11 +189,11 @@ namespace WelleTro
 
         public void InitializeSpeakerProfileSettings(DeviceManager ADeviceMgr)
         {
-            if (ADeviceMgr.SupportFeatureID(FenvoNia.FeatureID.GRAPHICEQ) == true)
+            if (ADeviceMgr.SupportFeatureID(FenvoNia.FeatureID.GraphicEQActivePreset) == true)
             {
                 this.gridEqualizer.Visibility = Visibility.Visible;
                 this.lblEqualizer.Visibility = Visibility.Visible;
-                this.UpdateSpeakerProfileSettings(ADeviceMgr, FenvoNia.FeatureID.GRAPHICEQ);
+                this.UpdateSpeakerProfileSettings(ADeviceMgr, FenvoNia.FeatureID.GraphicEQActivePreset);
             }
             else
             {
@@ -201,7 +201,7 @@ namespace WelleTro
                 this.lblEqualizer.Visibility = Visibility.Collapsed;
             }
 
-            if (ADeviceMgr.SupportFeatureID(FenvoNia.FeatureID.DOLBY_DEMO_BASS) == true)
+            if (ADeviceMgr.SupportFeatureID(FenvoNia.FeatureID.GraphicEQBassGain) == true)
             {
                 this.scssBass.Visibility = Visibility.Visible;
                 this.lblBass.Visibility = Visibility.Visible;
@@ -212,7 +212,7 @@ namespace WelleTro
                 this.lblBass.Visibility = Visibility.Collapsed;
             }
 
-            if (ADeviceMgr.SupportFeatureID(FenvoNia.FeatureID.DOLBY_DEMO_TREBLE) == true)
+            if (ADeviceMgr.SupportFeatureID(FenvoNia.FeatureID.GraphicEQTrebleGain) == true)
             {
                 this.scssTreble.Visibility = Visibility.Visible;
                 this.lblTreble.Visibility = Visibility.Visible;
@@ -223,7 +223,7 @@ namespace WelleTro
                 this.lblTreble.Visibility = Visibility.Collapsed;
             }
 
-            if (ADeviceMgr.SupportFeatureID(FenvoNia.FeatureID.SURROUND_MODE) == true)
+            if (ADeviceMgr.SupportFeatureID(FenvoNia.FeatureID.SurroundMode) == true)
             {
                 this.scpbSurround.Visibility = Visibility.Visible;
                 this.lblSurround.Visibility = Visibility.Visible;
@@ -232,7 +232,7 @@ namespace WelleTro
                 this.scpbSurround.Minimum = 0;
                 this.scpbSurround.Maximum = 2;
                 this.scpbSurround.Step = 1;
-                this.UpdateSpeakerProfileSettings(ADeviceMgr, FenvoNia.FeatureID.SURROUND_MODE);
+                this.UpdateSpeakerProfileSettings(ADeviceMgr, FenvoNia.FeatureID.SurroundMode);
             }
             else
             {
@@ -240,14 +240,14 @@ namespace WelleTro
                 this.lblSurround.Visibility = Visibility.Collapsed;
             }
 
-            if (ADeviceMgr.SupportFeatureID(FenvoNia.FeatureID.DIALOG_MODE) == true)
+            if (ADeviceMgr.SupportFeatureID(FenvoNia.FeatureID.DialogPlusMode) == true)
             {
                 this.scpbDialogPlus.Visibility = Visibility.Visible;
                 this.lblDialogPlus.Visibility = Visibility.Visible;
                 this.scpbDialogPlus.Minimum = 0;
                 this.scpbDialogPlus.Maximum = 2;
                 this.scpbDialogPlus.Step = 1;
-                this.UpdateSpeakerProfileSettings(ADeviceMgr, FenvoNia.FeatureID.DIALOG_MODE);
+                this.UpdateSpeakerProfileSettings(ADeviceMgr, FenvoNia.FeatureID.DialogPlusMode);
             }
             else
             {
@@ -260,7 +260,7 @@ namespace WelleTro
             float fStepping = 0.0f;
             // Bass and treble values are loaded only when the range query succeeds or demo mode is
             // on. Otherwise the sliders can be visible but keep their earlier values.
-            if ((ADeviceMgr.GetFeatureRange(FenvoNia.FeatureID.BE_SLIDER, ref fMax, ref fMin, ref fStepping) == true)||
+            if ((ADeviceMgr.GetFeatureRange(FenvoNia.FeatureID.GraphicEQBassGain, ref fMax, ref fMin, ref fStepping) == true)||
                 (ADeviceMgr.IsDemoModeEnabled()))
             {
                 fStepping = 1.0f;
@@ -272,8 +272,8 @@ namespace WelleTro
                 this.scssTreble.Maximum = 18;
                 this.scssTreble.Minimum = 0;
                 this.scssTreble.Step    = 1;
-                this.UpdateSpeakerProfileSettings(ADeviceMgr, FenvoNia.FeatureID.DOLBY_DEMO_BASS);
-                this.UpdateSpeakerProfileSettings(ADeviceMgr, FenvoNia.FeatureID.DOLBY_DEMO_TREBLE);
+                this.UpdateSpeakerProfileSettings(ADeviceMgr, FenvoNia.FeatureID.GraphicEQBassGain);
+                this.UpdateSpeakerProfileSettings(ADeviceMgr, FenvoNia.FeatureID.GraphicEQTrebleGain);
             }
         }
 
@@ -284,7 +284,7 @@ namespace WelleTro
             bool ret = false;
             switch (AID)
             {
-                case FenvoNia.FeatureID.GRAPHICEQ:
+                case FenvoNia.FeatureID.GraphicEQActivePreset:
                     {
                         UInt32 uqEQMode = 2;
                         if (ADeviceMgr.GetFeatureValue(AID, ref uqEQMode) == true)
@@ -298,7 +298,7 @@ namespace WelleTro
                     }
                     ret = true;
                     break;
-                case FenvoNia.FeatureID.DOLBY_DEMO_BASS:
+                case FenvoNia.FeatureID.GraphicEQBassGain:
                     // Demo value in the UI design document.
                     float value0 = 0.0f;
                     if (ADeviceMgr.GetFeatureValue(AID, ref value0) == true)
@@ -320,7 +320,7 @@ namespace WelleTro
                     }
                     ret = true;
                     break;
-                case FenvoNia.FeatureID.DOLBY_DEMO_TREBLE:
+                case FenvoNia.FeatureID.GraphicEQTrebleGain:
                     // Demo value in the UI design document.
                     float value2 = 0.0f;
                     if (ADeviceMgr.GetFeatureValue(AID, ref value2) == true)
@@ -338,35 +338,35 @@ namespace WelleTro
                     }
                     ret = true;
                     break;
-                case FenvoNia.FeatureID.SURROUND_MODE:
+                case FenvoNia.FeatureID.SurroundMode:
                     UInt32 uqSurround = 0;
-                    if (ADeviceMgr.GetFeatureValue(FenvoNia.FeatureID.SURROUND_MODE, ref uqSurround) == true)
+                    if (ADeviceMgr.GetFeatureValue(FenvoNia.FeatureID.SurroundMode, ref uqSurround) == true)
                     {
                         // The raw value is shown even when it matches no known mode; in that case
                         // the caption is left blank.
                         this.scpbSurround.Value = (int)uqSurround;
                         switch ((FenvoNia.SurroundModeID)(int)uqSurround)
                         {
-                            case FenvoNia.SurroundModeID.srndMODE_NORMAL: this.scpbSurround.ValueText = WelleTroUtil.GetResourceString("resStrTitleSurroundNormal"); break;
-                            case FenvoNia.SurroundModeID.srndMODE_WIDE: this.scpbSurround.ValueText = WelleTroUtil.GetResourceString("resStrTitleSurroundWide"); break;
-                            case FenvoNia.SurroundModeID.srndMODE_ULTRAWIDE: this.scpbSurround.ValueText = WelleTroUtil.GetResourceString("resStrTitleSurroundUltraWide"); break;
+                            case FenvoNia.SurroundModeID.Normal: this.scpbSurround.ValueText = WelleTroUtil.GetResourceString("resStrTitleSurroundNormal"); break;
+                            case FenvoNia.SurroundModeID.Wide: this.scpbSurround.ValueText = WelleTroUtil.GetResourceString("resStrTitleSurroundWide"); break;
+                            case FenvoNia.SurroundModeID.UltraWide: this.scpbSurround.ValueText = WelleTroUtil.GetResourceString("resStrTitleSurroundUltraWide"); break;
                             default: this.scpbSurround.ValueText = ""; break;
                         }
                     }
                     ret = true;
                     break;
-                case FenvoNia.FeatureID.DIALOG_MODE:
+                case FenvoNia.FeatureID.DialogPlusMode:
                     UInt32 uqDialog = 0;
-                    if (ADeviceMgr.GetFeatureValue(FenvoNia.FeatureID.DIALOG_MODE, ref uqDialog) == true)
+                    if (ADeviceMgr.GetFeatureValue(FenvoNia.FeatureID.DialogPlusMode, ref uqDialog) == true)
                     {
                         // As with surround, an unrecognised value still moves the indicator but
                         // gets an empty caption.
                         this.scpbDialogPlus.Value = (int)uqDialog;
                         switch ((FenvoNia.DialogPlusModeID)(int)uqDialog)
                         {
-                            case FenvoNia.DialogPlusModeID.dlgMODE_NORMAL: this.scpbDialogPlus.ValueText = WelleTroUtil.GetResourceString("resStrTitleDialogPlusNormal"); break;
-                            case FenvoNia.DialogPlusModeID.dlgMODE_BALANCED: this.scpbDialogPlus.ValueText = WelleTroUtil.GetResourceString("resStrTitleDialogPlusBalanced"); break;
-                            case FenvoNia.DialogPlusModeID.dlgMODE_FOCUS: this.scpbDialogPlus.ValueText = WelleTroUtil.GetResourceString("resStrTitleDialogPlusDialogFocus"); break;
+                            case FenvoNia.DialogPlusModeID.Normal: this.scpbDialogPlus.ValueText = WelleTroUtil.GetResourceString("resStrTitleDialogPlusNormal"); break;
+                            case FenvoNia.DialogPlusModeID.Balanced: this.scpbDialogPlus.ValueText = WelleTroUtil.GetResourceString("resStrTitleDialogPlusBalanced"); break;
+                            case FenvoNia.DialogPlusModeID.DialogFocus: this.scpbDialogPlus.ValueText = WelleTroUtil.GetResourceString("resStrTitleDialogPlusDialogFocus"); break;
                             default: this.scpbDialogPlus.ValueText = ""; break;
                         }
                     }

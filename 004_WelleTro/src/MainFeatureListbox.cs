@@ -217,7 +217,7 @@ namespace WelleTro
                 bUpdateUI = true;
 
                 bool bValue = false;
-                if (DeviceMgr.GetFeatureValue(MasterCtrlFeatureID, out bValue))
+                if (DeviceMgr.GetFeatureValue(MasterCtrlFeatureID, ref bValue))
                 {
                     btnMasterCtrl.IsChecked = bValue;
                 }
@@ -240,7 +240,7 @@ namespace WelleTro
                         ((MainFeatureControl)lbMainFeature.Items[i]).ItemID = GetItemControlID(AID);
                         break;
                     }
-                    else if (((MainFeatureControl)lbMainFeature.Items[i]).DvCtrlFeatureID == FeatureID.SpeakerProfile)
+                    else if (((MainFeatureControl)lbMainFeature.Items[i]).DvCtrlFeatureID == FeatureID.SpeakerActiveProfile)
                     {
                         if(((MainFeatureControl)lbMainFeature.Items[i]).UpdateSpeakerProfileSettings(DeviceMgr, AID))
                         {
@@ -286,49 +286,49 @@ namespace WelleTro
         {
             switch (AID)
             {
-                case FeatureID.SpeakerProfile:
+                case FeatureID.SpeakerActiveProfile:
                     UInt32 nProfileID = 1;
-                    DeviceMgr.GetFeatureValue(AID, out nProfileID);
+                    DeviceMgr.GetFeatureValue(AID, ref nProfileID);
                     return WelleTroUtil.ConvetToItemControlID((ProfileID)nProfileID);
 
-                case FeatureID.Roar:
+                case FeatureID.RoarEnable:
                     bool bRoar = false;
                     // If the read fails, Disabled is shown.
-                    if (DeviceMgr.GetFeatureValue(AID, out bRoar))
+                    if (DeviceMgr.GetFeatureValue(AID, ref bRoar))
                     {
                         return bRoar ? WelleTroUtil.ItemControlID.Roar_Active : WelleTroUtil.ItemControlID.Roar_Disabled;
                     }
                     return WelleTroUtil.ItemControlID.Roar_Disabled;
 
-                case FeatureID.FPSReliveOnOff:
+                case FeatureID.SmartVolumePlusMode:
                     UInt32 nsmartvolume = 0;
-                    DeviceMgr.GetFeatureValue(AID, out nsmartvolume);
+                    DeviceMgr.GetFeatureValue(AID, ref nsmartvolume);
                     // 0 means Auto, and any other value means NightMode.
                     if (nsmartvolume == 0)
                         return WelleTroUtil.ItemControlID.SmartVolume_Auto;
                     else
                         return WelleTroUtil.ItemControlID.SmartVolume_NightMode;
 
-                case FeatureID.NearFarRadioButtonState:
+                case FeatureID.MicSmartVolumeMode:
                     UInt32 nsmartvoice = 0;
-                    DeviceMgr.GetFeatureValue(FeatureID.NearFarRadioButtonState, out nsmartvoice);
+                    DeviceMgr.GetFeatureValue(FeatureID.MicSmartVolumeMode, ref nsmartvoice);
                     if (nsmartvoice == 0)
                         return WelleTroUtil.ItemControlID.SmartVoice_Near;
                     else
                         return WelleTroUtil.ItemControlID.SmartVoice_Far;
 
-                case FeatureID.SpeechPrivacyState:
+                case FeatureID.VoiceFocusButtonEnable:
                     bool bCallPrivacy = false;
                     // If the read fails, 360 is shown.
-                    if (DeviceMgr.GetFeatureValue(AID, out bCallPrivacy))
+                    if (DeviceMgr.GetFeatureValue(AID, ref bCallPrivacy))
                     {
                         return bCallPrivacy ? WelleTroUtil.ItemControlID.CallPrivacy_Private : WelleTroUtil.ItemControlID.CallPrivacy_360;
                     }
                     return WelleTroUtil.ItemControlID.CallPrivacy_360;
 
-                case FeatureID.VocalFXSelect:
+                case FeatureID.VoiceFXActivePreset:
                     UInt32 nVoiceMorph = 0;
-                    DeviceMgr.GetFeatureValue(FeatureID.VocalFXSelect, out nVoiceMorph);
+                    DeviceMgr.GetFeatureValue(FeatureID.VoiceFXActivePreset, ref nVoiceMorph);
                     return WelleTroUtil.ConvetToItemControlID((VoiceFXPresetID)nVoiceMorph);
             }
 
@@ -480,35 +480,35 @@ namespace WelleTro
             switch (AID)
             {
                 case MainFeatureListItemID.SpkProfile:
-                    ADvCtrlFeatureID = FeatureID.SpeakerProfile;
+                    ADvCtrlFeatureID = FeatureID.SpeakerActiveProfile;
                     // A page counts as supported only when the device reports both its main
                     // feature and its specific feature ID.
                     bSupport = DeviceMgr.SupportFeatureMainID(MainFeatureID.SpeakerProfile) && DeviceMgr.SupportFeatureID(ADvCtrlFeatureID);
                     break;
                 case MainFeatureListItemID.SpkRoar:
-                    ADvCtrlFeatureID = FeatureID.Roar;
+                    ADvCtrlFeatureID = FeatureID.RoarEnable;
                     bSupport = DeviceMgr.SupportFeatureMainID(MainFeatureID.Roar) && DeviceMgr.SupportFeatureID(ADvCtrlFeatureID);
                     break;
                 case MainFeatureListItemID.SpkSmartVolume:
-                    ADvCtrlFeatureID = FeatureID.FPSReliveOnOff;
-                    bSupport = DeviceMgr.SupportFeatureMainID(MainFeatureID.SpkSmartVolume) && DeviceMgr.SupportFeatureID(ADvCtrlFeatureID);
+                    ADvCtrlFeatureID = FeatureID.SmartVolumePlusMode;
+                    bSupport = DeviceMgr.SupportFeatureMainID(MainFeatureID.SmartVolumePlus) && DeviceMgr.SupportFeatureID(ADvCtrlFeatureID);
                     break;
                 case MainFeatureListItemID.MicSmartVoice:
-                    ADvCtrlFeatureID = FeatureID.NearFarRadioButtonState;
-                    bSupport = DeviceMgr.SupportFeatureMainID(MainFeatureID.MicSmartVoice) && DeviceMgr.SupportFeatureID(ADvCtrlFeatureID);
+                    ADvCtrlFeatureID = FeatureID.MicSmartVolumeMode;
+                    bSupport = DeviceMgr.SupportFeatureMainID(MainFeatureID.MicSmartVolume) && DeviceMgr.SupportFeatureID(ADvCtrlFeatureID);
                     break;
                 case MainFeatureListItemID.MicCallPrivacy:
-                    ADvCtrlFeatureID = FeatureID.SpeechPrivacyState;
-                    bSupport = DeviceMgr.SupportFeatureMainID(MainFeatureID.MicCallPrivacy) && DeviceMgr.SupportFeatureID(ADvCtrlFeatureID);
+                    ADvCtrlFeatureID = FeatureID.VoiceFocusButtonEnable;
+                    bSupport = DeviceMgr.SupportFeatureMainID(MainFeatureID.VoiceFocus) && DeviceMgr.SupportFeatureID(ADvCtrlFeatureID);
                     break;
                 case MainFeatureListItemID.MicVoiceMorph:
-                    ADvCtrlFeatureID = FeatureID.VocalFXSelect;
-                    bSupport = DeviceMgr.SupportFeatureMainID(MainFeatureID.MicVoiceMorph) && DeviceMgr.SupportFeatureID(ADvCtrlFeatureID);
+                    ADvCtrlFeatureID = FeatureID.VoiceFXActivePreset;
+                    bSupport = DeviceMgr.SupportFeatureMainID(MainFeatureID.VoiceFX) && DeviceMgr.SupportFeatureID(ADvCtrlFeatureID);
                     break;
                 default:
                     // The out parameter must be assigned. Callers ignore it because the result is
                     // false.
-                    ADvCtrlFeatureID = FeatureID.SpeakerProfile;
+                    ADvCtrlFeatureID = FeatureID.SpeakerActiveProfile;
                     bSupport = false;
                     break;
             }
@@ -548,12 +548,4 @@ namespace WelleTro
         #endregion
         #endregion
     }
-
-    #region helper Class
-    public enum MainFeaturesListType
-    {
-        SpeakerFeaturesList,
-        MicrophoneFeaturesList
-    }
-    #endregion
 }

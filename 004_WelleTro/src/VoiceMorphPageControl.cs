@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 
 using CreativeQuickControl;
-using CTCommonLib;
 
 namespace WelleTro
 {
