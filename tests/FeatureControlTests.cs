@@ -158,17 +158,17 @@ public class GraphicEQManagerTests
         Ctrl.Enable = true;
         Ctrl.Bands = new float[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 };
         string UserFile = null;
-        GraphicEQManager Mgr = Prepare(Ctrl, Preset("name=\"Mine\" unique_id=\"U1\"", 0), ref UserFile);
+        GraphicEQManager Mgr = Prepare(Ctrl, Preset("name=\"Zeta\" unique_id=\"U2\"", 3) + Preset("name=\"Mine\" unique_id=\"U1\"", 0), ref UserFile);
         List<GraphicEQPresetInfo> List = Mgr.GetPresetList();
-        Assert.Equal(new[] { "Flat", "WelleTro", "Mine" }, List.Select(p => p.PresetName));
-        Assert.Equal(new List<PresetCategory> { PresetCategory.Factory, PresetCategory.Factory, PresetCategory.User }, List.Select(p => p.Category).ToList());
-        Assert.Equal(1001u, List[2].PresetID);
+        Assert.Equal(new[] { "Flat", "WelleTro", "Mine", "Zeta" }, List.Select(p => p.PresetName));
+        Assert.Equal(new List<PresetCategory> { PresetCategory.Factory, PresetCategory.Factory, PresetCategory.User, PresetCategory.User }, List.Select(p => p.Category).ToList());
+        Assert.Equal(1002u, List[2].PresetID);
         Assert.Equal(2u, Mgr.ActivePresetID);
         Assert.Equal("F2", RegistryUtil.GetAppCurrentUserRegistryKey(Ctrl.HardwareID(), "GraphicEQPreset", ""));
 
         List<PresetStatusID> Events = new List<PresetStatusID>();
         Mgr.PresetStatusChanged += Events.Add;
-        Mgr.ActivePresetID = 1001;
+        Mgr.ActivePresetID = 1002;
         Assert.Equal(new float[10], Ctrl.Bands);
         Assert.True(Ctrl.Enable);
         Assert.Equal(new List<PresetStatusID> { PresetStatusID.ActivePresetChanged }, Events);
@@ -178,7 +178,7 @@ public class GraphicEQManagerTests
         EQTestControl Later = new EQTestControl(0x3001);
         Later.Enable = true;
         GraphicEQManager LaterMgr = Prepare(Later, null, ref UserFile);
-        Assert.Equal(1001u, LaterMgr.ActivePresetID);
+        Assert.Equal(1002u, LaterMgr.ActivePresetID);
 
         Events.Clear();
         LaterMgr.PresetStatusChanged += Events.Add;

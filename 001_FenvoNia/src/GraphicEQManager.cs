@@ -468,6 +468,7 @@ namespace FenvoNia
                      (RootInfo.Attributes.ContainsKey(strXMLVersion)) &&
                      (Util.CheckVersionCompatiblity(CurrentXMLVersion, (String)RootInfo.Attributes[strXMLVersion]) >= 0))
                 {
+                    status = PresetLoadStatusID.Success;
                     // parse root nodes
                     for (int i = 0; i < RootInfo.ElementList.Count; i++)
                     {
