@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using FenvoNia;
 using XPlusConfig;
 using Xunit;
@@ -87,6 +88,8 @@ public class HIDDeviceTests
         Assert.False(WrongSerial.SetXPlusMode(true));
         Assert.False(WrongSerial.GetXPlusConfigString(ref Config));
         Assert.Equal("kept", Config);
+        // The failed open already gave the created interface back.
+        Assert.Equal(IntPtr.Zero, typeof(XPlusHIDControl).GetField("Ptr_Interface", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(WrongSerial));
         WrongSerial.Uninitialize();
     }
 }

@@ -74,7 +74,7 @@ namespace XPlusConfig
 		public static unsafe void ShowAboutBox(IntPtr Handle, Boolean AShowDolbyDigital)
 		{
 			HKWNDABOUTBOX_SHOWABOUTBOX_STRUCT sbs = new HKWNDABOUTBOX_SHOWABOUTBOX_STRUCT();
-			SimpleUtil.GetHKLMAppRegistryKey(RegPackageVersion);
+			sbs.szString_Version = SimpleUtil.GetHKLMAppRegistryKey(RegPackageVersion);
 
 			// The native side receives the marshaled size of this struct in nSize.
 			sbs.nSize = Marshal.SizeOf(sbs);

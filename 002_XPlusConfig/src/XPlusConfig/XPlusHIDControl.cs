@@ -42,7 +42,7 @@ namespace XPlusConfig
         }
 
         /// <summary>
-        /// A second call does nothing, because ReleaseComObject checks bHasInitialized.
+        /// A second call does nothing, because ReleaseComObject clears what it checks.
         /// </summary>
         public override void Uninitialize()
         {
@@ -96,8 +96,8 @@ namespace XPlusConfig
         private void ReleaseComObject()
         {
             Util.PrintDebug("Release COM: " + Guid_CCTHIDRpA);
-            // Nothing is released unless initialization fully succeeded.
-            if (bHasInitialized)
+            // Nothing is released unless an interface was created; a failed open releases it too.
+            if (bHasInitialized || Ptr_Interface != IntPtr.Zero)
             {
                 if (Ptr_Interface != IntPtr.Zero)
                 {

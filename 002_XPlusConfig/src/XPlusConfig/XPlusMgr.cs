@@ -47,7 +47,8 @@ namespace XPlusConfig
 
 		/// <summary>
 		/// Returns NoDevice when no matching endpoint is found or its product info can't be read.
-		/// Once a product ID has been read, the returned result comes from the bin-list load.
+		/// Once a product ID has been read, a device that supports X-Plus mode gets its result from
+		/// the bin-list load.
 		/// </summary>
 		public XPLUSMGRRESULT Init()
 		{
@@ -96,9 +97,7 @@ namespace XPlusConfig
 			{
 				XplusConfiguratorBinFileInfoList = new List<XplusConfiguratorBinFileInfo>();
 
-				if (this.InitXPlusFWUpgraderList())
-					res = XPLUSMGRRESULT.XPLUSMGRRESULT_Success;
-				else
+				if (!this.InitXPlusFWUpgraderList() && res == XPLUSMGRRESULT.XPLUSMGRRESULT_Success)
 					res = XPLUSMGRRESULT.XPLUSMGRRESULT_NoBinFile;
 			}
 
