@@ -52,7 +52,7 @@ public class XmlParserUtilTests
     [Fact]
     public void FlatReadJoinsPathsAndLowersKeys()
     {
-        string Filename = WriteXml("<Root Ver=\"1\">\n  <Cfg>\n    <Band X=\"2\">Text</Band>\n  </Cfg>\n  <Other>Val</Other>\n</Root>");
+        string Filename = WriteXml("<Root Ver=\"1\">\n  <Empty A=\"3\"/>\n  <Cfg>\n    <Band X=\"2\">Text</Band>\n  </Cfg>\n  <Other>Val</Other>\n</Root>");
         Hashtable List = new Hashtable();
 
         Assert.True(XmlParserUtil.LoadXmlFile(Filename, List));
@@ -60,7 +60,8 @@ public class XmlParserUtilTests
         Assert.Equal("2", List["cfg_band_x"]);
         Assert.Equal("Text", List["cfg_band"]);
         Assert.Equal("Val", List["other"]);
-        Assert.Equal(4, List.Count);
+        Assert.Equal("3", List["empty_a"]);
+        Assert.Equal(5, List.Count);
     }
 
     [Fact]
@@ -77,7 +78,7 @@ public class XmlParserUtilTests
     [Fact]
     public void NestedReadKeepsElementsWithAttributesAndText()
     {
-        string Filename = WriteXml("<creative_presets version=\"1.0\">\n  <graphic_eq>\n    <preset Name=\"A\" band0=\"1\"/>\n    <note>Hello</note>\n  </graphic_eq>\n</creative_presets>");
+        string Filename = WriteXml("<creative_presets version=\"1.0\">\n  <device model=\"X\"/>\n  <graphic_eq>\n    <preset Name=\"A\" band0=\"1\"/>\n    <note>Hello</note>\n  </graphic_eq>\n</creative_presets>");
         XmlParserUtil.XMLElementInfo Root = new XmlParserUtil.XMLElementInfo();
         Root.Attributes = new Hashtable();
         Root.ElementList = new List<XmlParserUtil.XMLElementInfo>();
@@ -85,8 +86,9 @@ public class XmlParserUtilTests
         Assert.True(XmlParserUtil.LoadXmlFile(Filename, ref Root));
         Assert.Equal("creative_presets", Root.Key);
         Assert.Equal("1.0", Root.Attributes["version"]);
-        Assert.Single(Root.ElementList);
-        XmlParserUtil.XMLElementInfo Eq = Root.ElementList[0];
+        Assert.Equal(2, Root.ElementList.Count);
+        Assert.Equal("X", Root.ElementList[0].Attributes["model"]);
+        XmlParserUtil.XMLElementInfo Eq = Root.ElementList[1];
         Assert.Equal("graphic_eq", Eq.Key);
         Assert.Equal(2, Eq.ElementList.Count);
         Assert.Equal("preset", Eq.ElementList[0].Key);

@@ -182,7 +182,7 @@ public class CTAudEpLibrary
     [DllImport("CTAudEp.dll", EntryPoint = "CTGetAudioAdaptersEx4", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
     public static extern CTAudEpLibrary.CTAUDENDPOINTRESULT CTGetAudioAdaptersEx4(uint dwFlagManufacturer, uint dwFlagMisc, CTAudEpLibrary.CTAUDENDPOINTSTATE stateCTAudEndpoint, ref CTAudEpLibrary.CTPROPRIETARYAPOOUTPUTEFFECTTYPECOLLECTION pCTProprietaryAPOOutputEffectTypeCollection, ref CTAudEpLibrary.CTPROPRIETARYAPOINPUTEFFECTTYPECOLLECTION pCTProprietaryAPOInputEffectTypeCollection, ref CTAudEpLibrary.CTAUDADAPTERCOLLECTION pCTAudAdapterCollection);
 
-    [DllImport("CTAudEp.dll", EntryPoint = "CTGetAudioAdaptersEx3", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
+    [DllImport("CTAudEp.dll", EntryPoint = "CTGetAudioAdaptersEx2", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
     public static extern CTAudEpLibrary.CTAUDENDPOINTRESULT CTGetAudioAdaptersEx2(uint dwFlagManufacturer, CTAudEpLibrary.CTAUDENDPOINTSTATE stateCTAudEndpoint, ref CTAudEpLibrary.CTAUDADAPTERCOLLECTION pCTAudAdapterCollection);
 
     [DllImport("CTAudEp.dll", EntryPoint = "CTSetAudioAdapter", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]

@@ -229,9 +229,10 @@ public class RegistryUtil
             RegistryKey regkey = Registry.LocalMachine.OpenSubKey(APath);
             if (regkey != null)
             {
-                // A value that is not a string, such as a DWORD, makes this cast throw. The catch
-                // then returns the default, so HKLM reads only ever yield a string or the default.
-                String Data = (String)regkey.GetValue(AKey);
+                // A value that is not a string, such as a DWORD, is kept as read, and the string
+                // overload above then returns the default, so HKLM reads only ever yield a string
+                // or the default.
+                Object Data = regkey.GetValue(AKey);
                 if (Data != null)
                 {
                     Value = Data;

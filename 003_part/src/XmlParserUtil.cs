@@ -30,9 +30,8 @@ public class XmlParserUtil {
 
         //* loop accross all elements
         while (vXmlReader.Read()) {
-          // Empty first-level elements are skipped here, so their attributes are never recorded in
-          // this mode.
-          if (vXmlReader.NodeType == XmlNodeType.Element && !vXmlReader.IsEmptyElement) {
+          // Empty first-level elements are parsed too, so their attributes are recorded.
+          if (vXmlReader.NodeType == XmlNodeType.Element) {
           //* we found parse all first level Elements
           bool vmorenodes = true;
              while (vmorenodes) {
@@ -127,7 +126,8 @@ public class XmlParserUtil {
         break;
 
         case XmlNodeType.Text :
-          string vValue=AXmlReader.ReadString().Trim();
+          // Value leaves the reader on this text node, so the caller's Read reaches the next tag.
+          string vValue=AXmlReader.Value.Trim();
           if (vValue!="") {
              // Text reached directly is stored under the parent prefix, not under this node's
              // name.
@@ -190,7 +190,7 @@ public class XmlParserUtil {
               //* loop accross all elements
               while (vXmlReader.Read())
               {
-                  if (vXmlReader.NodeType == XmlNodeType.Element && !vXmlReader.IsEmptyElement)
+                  if (vXmlReader.NodeType == XmlNodeType.Element)
                   {
                       //* we found parse all first level Elements
                       bool vmorenodes = true;
@@ -295,7 +295,7 @@ public class XmlParserUtil {
               break;
 
           case XmlNodeType.Text:
-              string vValue = AXmlReader.ReadString().Trim();
+              string vValue = AXmlReader.Value.Trim();
               if (vValue != "")
               {
                   AXmlElementInfo.Attributes.Add(AXmlElementInfo.Key.ToLower(), vValue);
