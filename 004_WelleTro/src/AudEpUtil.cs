@@ -48,6 +48,8 @@ namespace WelleTro
                         AAudioAdapter = LSupportedAdapterList[0];
                         CTAudEpLibrary.CTSetAudioAdapter(AAudioAdapter.lpwszFriendlyName, AppID);
                     }
+                    CTAudEpLibrary.CTReleaseAudioDeviceEx_AudioAdapter(ref LAdapter);
+                    CTAudEpLibrary.CTReleaseAudioDeviceEx_AudioEndpointCollection(ref LAudioEndpoints);
                 }
                 else
                 {

@@ -428,7 +428,7 @@ namespace WelleTro
 
             TimerBusy = true;
             TimerToShowOrHide = false;
-            TimerCurrentIndex = lbMainFeature.Items.Count - 1;
+            TimerCurrentIndex = lbMainFeature.Items.Count;
             ShowHideTimer.Start();
         }
 
@@ -469,6 +469,10 @@ namespace WelleTro
                 {
                     ShowHideTimer.Stop();
                     TimerBusy = false;
+                }
+                else
+                {
+                    ((MainFeatureControl)lbMainFeature.Items[TimerCurrentIndex]).Visibility = Visibility.Collapsed;
                 }
             }
         }
