@@ -198,9 +198,8 @@ namespace FenvoNia
                 {
                     ReleaseBaseControl();
 
-                    // The rebind always runs outside demo mode, even when the device was first
-                    // bound with demo mode on.
-                    if (InitializeBaseControl(false) == true)
+                    // The rebind keeps the demo mode the device was bound with.
+                    if (InitializeBaseControl(DemoMode) == true)
                     {
                         // The application is notified only when the rebind succeeded and the
                         // permission cached before the rebind still allows control. Permission is

@@ -617,10 +617,11 @@ namespace FenvoNia
                 // The old Custom EQ entry is removed before reloading, so the list holds a single
                 // copy of it.
                 RemovePresetInfo(CustomFactoryGraphicEQPresetUniqueID);
-                if (LoadPresetList(UserPresetFilename, PresetInfoList, false))
+                if (LoadPresetList(UserPresetFilename, PresetInfoList, false) && (PresetInfoList.Count > 0) &&
+                    (PresetInfoList[PresetInfoList.Count - 1].UniqueID == CustomFactoryGraphicEQPresetUniqueID))
                 {
                     // The reloaded file contains only the Custom EQ preset, so it is the last
-                    // entry appended to the list.
+                    // entry appended to the list; a file saved without it changes nothing here.
                     CurrentPresetInfo = PresetInfoList[PresetInfoList.Count - 1];
                     if (ASetAsActivePreset)
                     {
