@@ -124,8 +124,8 @@ namespace FenvoNia
             if (DeviceUtil.GetMainFeatureID((FeatureID)AFeatureID) != MainFeatureID.GraphicEQ)
                 return;
 
-            // These two GraphicEQ feature IDs never trigger preset matching.
-            if ((AFeatureID == 417) || (AFeatureID == 418))
+            // The bass and treble gains never trigger preset matching.
+            if ((AFeatureID == (UInt32)FeatureID.GraphicEQBassGain) || (AFeatureID == (UInt32)FeatureID.GraphicEQTrebleGain))
                 return;
 
             // automatically switch to custom eq for restore default or change eq values
@@ -305,8 +305,8 @@ namespace FenvoNia
         private Boolean GetCurrentEnableValue()
         {
             Boolean returnValue = false;
-            if (BSCtrl.GetFeatureValue((FeatureID)FeatureID.GraphicEQEnable, ref returnValue) == true)
-                return (Boolean)returnValue;
+            if (BSCtrl.GetFeatureValue(FeatureID.GraphicEQEnable, ref returnValue) == true)
+                return returnValue;
             return false;
         }
 
@@ -315,26 +315,26 @@ namespace FenvoNia
             // A band whose read fails stays at 0, so it can still match presets whose band is 0.
             Single[] returnValue = new Single[10];
             Single tempValue = 0;
-            if (BSCtrl.GetFeatureValue((FeatureID)FeatureID.GraphicEQBand1Gain, ref tempValue) == true)
-                returnValue[0] = (Single)tempValue;
-            if (BSCtrl.GetFeatureValue((FeatureID)FeatureID.GraphicEQBand2Gain, ref tempValue) == true)
-                returnValue[1] = (Single)tempValue;
-            if (BSCtrl.GetFeatureValue((FeatureID)FeatureID.GraphicEQBand3Gain, ref tempValue) == true)
-                returnValue[2] = (Single)tempValue;
-            if (BSCtrl.GetFeatureValue((FeatureID)FeatureID.GraphicEQBand4Gain, ref tempValue) == true)
-                returnValue[3] = (Single)tempValue;
-            if (BSCtrl.GetFeatureValue((FeatureID)FeatureID.GraphicEQBand5Gain, ref tempValue) == true)
-                returnValue[4] = (Single)tempValue;
-            if (BSCtrl.GetFeatureValue((FeatureID)FeatureID.GraphicEQBand6Gain, ref tempValue) == true)
-                returnValue[5] = (Single)tempValue;
-            if (BSCtrl.GetFeatureValue((FeatureID)FeatureID.GraphicEQBand7Gain, ref tempValue) == true)
-                returnValue[6] = (Single)tempValue;
-            if (BSCtrl.GetFeatureValue((FeatureID)FeatureID.GraphicEQBand8Gain, ref tempValue) == true)
-                returnValue[7] = (Single)tempValue;
-            if (BSCtrl.GetFeatureValue((FeatureID)FeatureID.GraphicEQBand9Gain, ref tempValue) == true)
-                returnValue[8] = (Single)tempValue;
-            if (BSCtrl.GetFeatureValue((FeatureID)FeatureID.GraphicEQBand10Gain, ref tempValue) == true)
-                returnValue[9] = (Single)tempValue;
+            if (BSCtrl.GetFeatureValue(FeatureID.GraphicEQBand1Gain, ref tempValue) == true)
+                returnValue[0] = tempValue;
+            if (BSCtrl.GetFeatureValue(FeatureID.GraphicEQBand2Gain, ref tempValue) == true)
+                returnValue[1] = tempValue;
+            if (BSCtrl.GetFeatureValue(FeatureID.GraphicEQBand3Gain, ref tempValue) == true)
+                returnValue[2] = tempValue;
+            if (BSCtrl.GetFeatureValue(FeatureID.GraphicEQBand4Gain, ref tempValue) == true)
+                returnValue[3] = tempValue;
+            if (BSCtrl.GetFeatureValue(FeatureID.GraphicEQBand5Gain, ref tempValue) == true)
+                returnValue[4] = tempValue;
+            if (BSCtrl.GetFeatureValue(FeatureID.GraphicEQBand6Gain, ref tempValue) == true)
+                returnValue[5] = tempValue;
+            if (BSCtrl.GetFeatureValue(FeatureID.GraphicEQBand7Gain, ref tempValue) == true)
+                returnValue[6] = tempValue;
+            if (BSCtrl.GetFeatureValue(FeatureID.GraphicEQBand8Gain, ref tempValue) == true)
+                returnValue[7] = tempValue;
+            if (BSCtrl.GetFeatureValue(FeatureID.GraphicEQBand9Gain, ref tempValue) == true)
+                returnValue[8] = tempValue;
+            if (BSCtrl.GetFeatureValue(FeatureID.GraphicEQBand10Gain, ref tempValue) == true)
+                returnValue[9] = tempValue;
             return returnValue;
         }
 
@@ -539,7 +539,7 @@ namespace FenvoNia
             for (int i = 0; i < GraphicEQBandFeatureList.Length; i++)
             {
                 // A band that cannot be read is not treated as a mismatch.
-                if ((BSCtrl.GetFeatureValue((FeatureID)GraphicEQBandFeatureList[i], ref tempValue) == true)
+                if ((BSCtrl.GetFeatureValue(GraphicEQBandFeatureList[i], ref tempValue) == true)
                     && (tempValue != APresetInfo.BandList[i]))
                     return false;
             }
@@ -694,7 +694,7 @@ namespace FenvoNia
 
                 // Custom EQ is saved with id "0", so on reload it keeps ID 0 rather than taking a
                 // sequential user ID.
-                InsertPresetSettings(xmlDoc, equalizer, 0.ToString());
+                InsertPresetSettings(xmlDoc, equalizer, "0");
                 xmlDoc.Save(AFilename);
                 FileSaved = true;
             }
@@ -704,9 +704,9 @@ namespace FenvoNia
 
         private void InsertPresetSettings(XmlDocument xmlDoc, XmlElement xmlEle, String APresetID)
         {
-            // The preset node is written only when this validation returns 0. Otherwise the file
-            // gets an empty graphic_eq element.
-            if ((UInt32)BSCtrl.ValidateFeatureMainID(MainFeatureID.GraphicEQ) == 0)
+            // The preset node is written only when the device supports GraphicEQ. Otherwise the
+            // file gets an empty graphic_eq element.
+            if (BSCtrl.ValidateFeatureMainID(MainFeatureID.GraphicEQ) == FeatureAvailability.Supported)
             {
                 String value = "";
                 // build preset node

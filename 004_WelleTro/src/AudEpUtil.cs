@@ -113,10 +113,9 @@ namespace WelleTro
                 IntPtr LArrayPtr = LAudioAdapterCollection.pCTAudAdapterArray;
                 for (int i = 0; i < LAudioAdapterCollection.dwCount; ++i)
                 {
-                    CTAudEpLibrary.CTAUDADAPTER LAdapter = new CTAudEpLibrary.CTAUDADAPTER();
                     // Each element is copied into a managed struct here, so the list entries are
                     // read before the native collection is released below.
-                    LAdapter = (CTAudEpLibrary.CTAUDADAPTER)Marshal.PtrToStructure(LArrayPtr, typeof(CTAudEpLibrary.CTAUDADAPTER));
+                    CTAudEpLibrary.CTAUDADAPTER LAdapter = (CTAudEpLibrary.CTAUDADAPTER)Marshal.PtrToStructure(LArrayPtr, typeof(CTAudEpLibrary.CTAUDADAPTER));
                     AAudAdapterList.Add(LAdapter);
                     // Steps by the managed size of CTAUDADAPTER, which must equal the native
                     // element size announced in dwSizePerArrayElement. For example, with a 40-byte
@@ -214,8 +213,7 @@ namespace WelleTro
                 IntPtr LArrayPtr = LAudioEndpointCollection.pCTAudEndpointArray;
                 for (int i = 0; i < LAudioEndpointCollection.dwCount; ++i)
                 {
-                    CTAudEpLibrary.CTAUDENDPOINT LAudioEndpoint = new CTAudEpLibrary.CTAUDENDPOINT();
-                    LAudioEndpoint = (CTAudEpLibrary.CTAUDENDPOINT)Marshal.PtrToStructure(LArrayPtr, typeof(CTAudEpLibrary.CTAUDENDPOINT));
+                    CTAudEpLibrary.CTAUDENDPOINT LAudioEndpoint = (CTAudEpLibrary.CTAUDENDPOINT)Marshal.PtrToStructure(LArrayPtr, typeof(CTAudEpLibrary.CTAUDENDPOINT));
                     AAudEndpointList.Add(LAudioEndpoint);
                     // This steps by the size of the copied struct, which must match the native
                     // element size set earlier.

@@ -109,11 +109,10 @@ namespace WelleTro
 
         private CTAudEpLibrary.CTAUDENDPOINTRESULT OnDeviceChangedNotifyCallback(CTAudEpLibrary.CTREGISTERNOTIFYPROCMSG msgCTRegisterNotifyProc, Int32 lparamCTRegisterNotifyProcData, Int32 lparamUserData)
         {
-            CTAudEpLibrary.CTREGISTERNOTIFYPROC_DATA AData = new CTAudEpLibrary.CTREGISTERNOTIFYPROC_DATA();
             // lparamCTRegisterNotifyProcData is a pointer to a CTREGISTERNOTIFYPROC_DATA block. It
             // is copied into a managed struct here, inside the callback, so the handler below
             // never reads that native memory after this method has returned.
-            AData = (CTAudEpLibrary.CTREGISTERNOTIFYPROC_DATA)Marshal.PtrToStructure((IntPtr)lparamCTRegisterNotifyProcData, typeof(CTAudEpLibrary.CTREGISTERNOTIFYPROC_DATA));
+            CTAudEpLibrary.CTREGISTERNOTIFYPROC_DATA AData = (CTAudEpLibrary.CTREGISTERNOTIFYPROC_DATA)Marshal.PtrToStructure((IntPtr)lparamCTRegisterNotifyProcData, typeof(CTAudEpLibrary.CTREGISTERNOTIFYPROC_DATA));
 
             // The callback may arrive on a thread other than the UI thread. BeginInvoke posts the
             // work to the WPF dispatcher, so every handler and event below runs on the UI thread,
@@ -221,7 +220,7 @@ namespace WelleTro
         /// </summary>
         public bool HasDevice()
         {
-            return (DeviceCtrl == null ? false : true);
+            return (DeviceCtrl != null);
         }
 
         private void RevokeDemoMode()
@@ -347,7 +346,7 @@ namespace WelleTro
                 SupportedAudAdapterList.Clear();
                 AudEpUtil.GetSupportedAdapterList(SupportedAudAdapterList);
             }
-            return (SupportedAudAdapterList.Count > 0 ? true : false);
+            return (SupportedAudAdapterList.Count > 0);
         }
 
         /// <summary>
@@ -374,7 +373,7 @@ namespace WelleTro
                 ADeviceInfoList.Sort(DeviceInfoComparisonFunction);
             }
 
-            return (ADeviceInfoList.Count > 0 ? true : false);
+            return (ADeviceInfoList.Count > 0);
         }
 
         /// <summary>
@@ -509,7 +508,7 @@ namespace WelleTro
                     // A forced reinit is remembered only when product info is present and its type
                     // is MSUAM. Without forcing, a later InitializeCurrentDevice with the same
                     // DeviceID would log "Same endpoints" and skip rebinding.
-                    ForceInitDevice = (!CurrentProductInfo.Equals(new CTAudEpLibrary.CTPRODUCTIDINFO()) && CurrentProductInfo.typeCTProductID == CTAudEpLibrary.CTPRODUCTIDTYPE.CTPRODUCTIDTYPE_MSUAM) ? true : false;
+                    ForceInitDevice = (!CurrentProductInfo.Equals(new CTAudEpLibrary.CTPRODUCTIDINFO()) && CurrentProductInfo.typeCTProductID == CTAudEpLibrary.CTPRODUCTIDTYPE.CTPRODUCTIDTYPE_MSUAM);
                     DelayDeviceInit = true;
                 }
 
@@ -550,11 +549,10 @@ namespace WelleTro
                 DeviceCtrl = new FenvoNia.CTDeviceControl();
 
                 Boolean Supported = false;
-                FenvoNia.CTDCRetCode ADCResult;
                 // CheckVersion is evaluated first, so BindHardware is never called for a library
                 // version it rejects.
                 if (DeviceCtrl.CheckVersion(CTDCVersion) &&
-                    (ADCResult = DeviceCtrl.BindHardware(CurrentProductInfo, CurrentDeviceSerialNumber, CurrentEndpointList, true)) == FenvoNia.CTDCRetCode.RetCode_Success)
+                    DeviceCtrl.BindHardware(CurrentProductInfo, CurrentDeviceSerialNumber, CurrentEndpointList, true) == FenvoNia.CTDCRetCode.RetCode_Success)
                 {
                     // The feature-changed handler is attached only after a successful bind.
                     // ReleaseDeviceControl detaches it, so each binding holds exactly one
@@ -752,7 +750,6 @@ namespace WelleTro
         /// </summary>
         public bool SetFeatureValue(FenvoNia.FeatureID AID, float AValue)
         {
-            FenvoNia.MainFeatureID AMainFID = FenvoNia.DeviceUtil.GetMainFeatureID(AID);
             return ((DeviceCtrl != null) && (DeviceCtrl.SetFeatureValue(AID, AValue)));
         }
 
@@ -967,7 +964,7 @@ namespace WelleTro
         {
             // Each Track* method casts the raw value to its enum. Values without a label are
             // dropped, and nothing is sent for them.
-            FenvoNia.ProfileID AActiveProfileID = (FenvoNia.ProfileID)((int)AFeatureValue);
+            FenvoNia.ProfileID AActiveProfileID = (FenvoNia.ProfileID)AFeatureValue;
             string AActionLabel = "";
             switch (AActiveProfileID)
             {
@@ -1016,7 +1013,7 @@ namespace WelleTro
 
         private void TrackSmartVolumePlusMode(uint AFeatureValue, Int64 AEventValue)
         {
-            FenvoNia.SmartVolumePlusModeID ASVPModeID = (FenvoNia.SmartVolumePlusModeID)((int)AFeatureValue);
+            FenvoNia.SmartVolumePlusModeID ASVPModeID = (FenvoNia.SmartVolumePlusModeID)AFeatureValue;
             string AActionLabel = "";
             switch (ASVPModeID)
             {
@@ -1040,7 +1037,7 @@ namespace WelleTro
 
         private void TrackMicSmartVolumeMode(uint AFeatureValue, Int64 AEventValue)
         {
-            FenvoNia.MicSmartVolumeModeID AMicSVModeID = (FenvoNia.MicSmartVolumeModeID)((int)AFeatureValue);
+            FenvoNia.MicSmartVolumeModeID AMicSVModeID = (FenvoNia.MicSmartVolumeModeID)AFeatureValue;
             string AActionLabel = "";
             switch (AMicSVModeID)
             {
@@ -1064,7 +1061,7 @@ namespace WelleTro
 
         private void TrackVoiceFXActivePreset(uint AFeatureValue, Int64 AEventValue)
         {
-            FenvoNia.VoiceFXPresetID AVoiceFXPreseID = (FenvoNia.VoiceFXPresetID)((int)AFeatureValue);
+            FenvoNia.VoiceFXPresetID AVoiceFXPreseID = (FenvoNia.VoiceFXPresetID)AFeatureValue;
             string AActionLabel = "";
             switch (AVoiceFXPreseID)
             {
@@ -1168,7 +1165,7 @@ namespace WelleTro
 
         private void TrackGraphicEQActivePreset(uint AFeatureValue, Int64 AEventValue)
         {
-            FenvoNia.GraphicEQPresetID AGEQPreseID = (FenvoNia.GraphicEQPresetID)((int)AFeatureValue);
+            FenvoNia.GraphicEQPresetID AGEQPreseID = (FenvoNia.GraphicEQPresetID)AFeatureValue;
             string AActionLabel = "";
             switch (AGEQPreseID)
             {
@@ -1268,7 +1265,7 @@ namespace WelleTro
 
         private void TrackSurroundMode(uint AFeatureValue, Int64 AEventValue)
         {
-            FenvoNia.SurroundModeID ASAModeID = (FenvoNia.SurroundModeID)((int)AFeatureValue);
+            FenvoNia.SurroundModeID ASAModeID = (FenvoNia.SurroundModeID)AFeatureValue;
             string AActionLabel = "";
             switch (ASAModeID)
             {
@@ -1297,7 +1294,7 @@ namespace WelleTro
 
         private void TrackDialogPlusMode(uint AFeatureValue, Int64 AEventValue)
         {
-            FenvoNia.DialogPlusModeID ADPModeID = (FenvoNia.DialogPlusModeID)((int)AFeatureValue);
+            FenvoNia.DialogPlusModeID ADPModeID = (FenvoNia.DialogPlusModeID)AFeatureValue;
             string AActionLabel = "";
             switch (ADPModeID)
             {
@@ -1326,7 +1323,7 @@ namespace WelleTro
 
         private void TrackAudioPromptMode(uint AFeatureValue, Int64 AEventValue)
         {
-            FenvoNia.AudioPromptControlModeID AAPModeID = (FenvoNia.AudioPromptControlModeID)((int)AFeatureValue);
+            FenvoNia.AudioPromptControlModeID AAPModeID = (FenvoNia.AudioPromptControlModeID)AFeatureValue;
             string AActionLabel = "";
             switch (AAPModeID)
             {

@@ -345,7 +345,7 @@ namespace WelleTro
                         // The raw value is shown even when it matches no known mode; in that case
                         // the caption is left blank.
                         this.scpbSurround.Value = (int)uqSurround;
-                        switch ((FenvoNia.SurroundModeID)(int)uqSurround)
+                        switch ((FenvoNia.SurroundModeID)uqSurround)
                         {
                             case FenvoNia.SurroundModeID.Normal: this.scpbSurround.ValueText = WelleTroUtil.GetResourceString("resStrTitleSurroundNormal"); break;
                             case FenvoNia.SurroundModeID.Wide: this.scpbSurround.ValueText = WelleTroUtil.GetResourceString("resStrTitleSurroundWide"); break;
@@ -362,7 +362,7 @@ namespace WelleTro
                         // As with surround, an unrecognised value still moves the indicator but
                         // gets an empty caption.
                         this.scpbDialogPlus.Value = (int)uqDialog;
-                        switch ((FenvoNia.DialogPlusModeID)(int)uqDialog)
+                        switch ((FenvoNia.DialogPlusModeID)uqDialog)
                         {
                             case FenvoNia.DialogPlusModeID.Normal: this.scpbDialogPlus.ValueText = WelleTroUtil.GetResourceString("resStrTitleDialogPlusNormal"); break;
                             case FenvoNia.DialogPlusModeID.Balanced: this.scpbDialogPlus.ValueText = WelleTroUtil.GetResourceString("resStrTitleDialogPlusBalanced"); break;
@@ -390,17 +390,17 @@ namespace WelleTro
         /// </summary>
         private void btnEqualizer_Click(object sender, RoutedEventArgs e)
         {
-            NotifyPageStateChanged(PageStateChangedID.LaunchPage, 5);
+            NotifyPageStateChanged(PageStateChangedID.LaunchPage, (int)CTPageID.Equalizer);
         }
 
         private void btnSurround_Click(object sender, RoutedEventArgs e)
         {
-            NotifyPageStateChanged(PageStateChangedID.LaunchPage, 6);
+            NotifyPageStateChanged(PageStateChangedID.LaunchPage, (int)CTPageID.Surround);
         }
 
         private void btnDialogPlus_Click(object sender, RoutedEventArgs e)
         {
-            NotifyPageStateChanged(PageStateChangedID.LaunchPage, 7);
+            NotifyPageStateChanged(PageStateChangedID.LaunchPage, (int)CTPageID.DialogPlus);
         }
     }
 }

@@ -96,7 +96,7 @@ namespace WelleTro
         DeviceManager DeviceMgr;
         bool ShowMasterControl;
 
-        FeatureID MasterCtrlFeatureID = (FeatureID)(UInt32)(0x186A1);       //100001
+        FeatureID MasterCtrlFeatureID = FeatureID.XVoiceMasterEnable;
 
         MainFeatureListItemID[] SpeakerFeatureIDList = new MainFeatureListItemID[] {
             MainFeatureListItemID.SpkProfile,
@@ -287,7 +287,7 @@ namespace WelleTro
             switch (AID)
             {
                 case FeatureID.SpeakerActiveProfile:
-                    UInt32 nProfileID = 1;
+                    UInt32 nProfileID = (UInt32)ProfileID.Default;
                     DeviceMgr.GetFeatureValue(AID, ref nProfileID);
                     return WelleTroUtil.ConvetToItemControlID((ProfileID)nProfileID);
 
@@ -538,7 +538,7 @@ namespace WelleTro
             if (sender == btnMasterCtrl)
             {
                 // A null IsChecked counts as off.
-                bool bRet = DeviceMgr.SetFeatureValue(MasterCtrlFeatureID, btnMasterCtrl.IsChecked.GetValueOrDefault() && btnMasterCtrl.IsChecked.HasValue);
+                bool bRet = DeviceMgr.SetFeatureValue(MasterCtrlFeatureID, btnMasterCtrl.IsChecked == true);
 
                 // If the write fails in demo mode, the toggle is reset from the device's value and
                 // the page is asked to flash a message.

@@ -65,7 +65,7 @@ namespace XPlusConfig
         #region "COM functions"
         private void CreateComObject(string ACLSGUID, string AIGUID)
         {
-            Util.PrintDebug("Create COM GUID: " + ACLSGUID.ToString());
+            Util.PrintDebug("Create COM GUID: " + ACLSGUID);
             try
             {
                 Guid ClassId = new Guid(ACLSGUID);
@@ -152,7 +152,7 @@ namespace XPlusConfig
 
                         // The IDs are cut to 16 bits, so 0x12345 becomes 0x2345. Zero report
                         // lengths are passed for both buffers.
-                        bOpened = (HIDCtrl.Open((UInt16)AVenderID, (UInt16)AProductID, ADeviceSerialNumber, InputReportLen, FeatureReportLen, null, ref ppOutputHandle, (uint)flags) == HRESULT.S_OK);
+                        bOpened = (HIDCtrl.Open((UInt16)AVenderID, (UInt16)AProductID, ADeviceSerialNumber, InputReportLen, FeatureReportLen, null, ref ppOutputHandle, flags) == HRESULT.S_OK);
                         Util.PrintDebug("HIDCtrl.Open result: " + bOpened.ToString());
                     }
                 }
@@ -237,7 +237,7 @@ namespace XPlusConfig
             if (result)
             {
                 // Any nonzero value counts as enabled.
-                AEnable = AData.dwData1 == 0 ? false : true;
+                AEnable = AData.dwData1 != 0;
             }
 
             return result;
