@@ -23,51 +23,35 @@ public class CTLoadRsLibrary
         CTSETPREFERREDUILANGUAGES_Thread_ForWindowsVistaOnly = 3, // Set preferred UI languages at current-thread scope only.  Even at Windows Vista, this will not work if current process uses process-scope for UI languages.
     }
 
-    // --- position 1 ---
     [DllImport("CTLoadRs.dll", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-    // --- position 2 ---
     public static extern int CTLaunchResourceLanguageSelector
     (
         IntPtr Hwnd,
-        // --- position 3 ---
         [MarshalAs(UnmanagedType.LPWStr)]
         string SoftwareID,
-        // --- position 4 ---
         [MarshalAs(UnmanagedType.LPWStr)]
         string SoftwareFriendlyName,
-        // --- position 5 ---
         [MarshalAs(UnmanagedType.LPWStr)]
         string DialogCaptionText,
-        // --- position 6 ---
         [MarshalAs(UnmanagedType.LPWStr)]
         string DialogBodyText,
-        // --- position 7 ---
         ref int DialogBoxResult
     );
 
-    // --- position 1 ---
     [DllImport("CTLoadRs.dll", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-    // --- position 2 ---
     public static extern int CTGetBestAvailableLanguageToUseForFile
     (
-        // --- position 3 ---
         [MarshalAs(UnmanagedType.LPWStr)]
         string LangFile,
-        // --- position 4 ---
         [MarshalAs(UnmanagedType.LPWStr)]
         string LangName,
-        // --- position 5 ---
         [MarshalAs(UnmanagedType.LPWStr)]
         string SoftwareID,
-        // --- position 6 ---
         [MarshalAs(UnmanagedType.LPWStr)]
         string FallbackLangNames,
-        // --- position 7 ---
         [MarshalAs(UnmanagedType.LPWStr)]
         StringBuilder LangNameBuf,
-        // --- position 8 ---
         int BufSize,
-        // --- position 9 ---
         ref int RequiredBufLen
     );
 
@@ -83,17 +67,13 @@ public class CTLoadRsLibrary
     [DllImport("CTLoadRs.dll", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
     public static extern int CTSetPreferredUILanguages // Set the preferred UI languages for the language to be used by all users of control panels or applications built with the Control Panel Platform
     (
-      // --- position 1 ---
       [MarshalAs(UnmanagedType.LPWStr)]
       string LangName,
-      // --- position 2 ---
       [MarshalAs(UnmanagedType.LPWStr)]
       string SoftwareID, // The specified software unique ID string in standard GUIDString format which can be obtained from guidgen.exe, otherwise is NULL if this software does not allow individual users in Windows computer make changes of its preferred UI languages between shared users as all users will share only one preferred UI language using lng\default.lng in installation directory whenever this Control Panel software is running.
-      // --- position 3 ---
       [MarshalAs(UnmanagedType.LPWStr)]
       string FallbackLangNames, // The fallback language names that should be used when the requested language is not available.
       
-      // --- position 4 ---
       CTSETPREFERREDUILANGUAGES modeSetPreferredUILanguages // The value is one of CTLoadRsLibrary.CTSETPREFERREDUILANGUAGES enum.  If using CTSETPREFERREDUILANGUAGES_ProcessElseThread is selected, the input lpcszLangName will call process-scope of SetPreferredUILanguages if current process uses "what-you-set-is-what-you-get", else the setting is applied on the current thread if "Language::SetThreadLanguagesReset()" is called once in main thread at least; otherwise this function will fail w/ HRESULT E_NOTIMPL if CTSETPREFERREDUILANGUAGES_ProcessElseThread is selected without any proper setup.  Caution that what process does in UI languages especially if process requires to obtain best available user locale name combination information from preferred languages of each individual users in Windows and set these informations into applications using process-scope.
       );
 
@@ -150,9 +130,7 @@ public class CTLoadRsLibrary
             [In, Out] ref IntPtr ppszDefaultSelectedLangNameInCustomResourceSelector
         );
 
-        // --- position 1 ---
         [DllImport("CTLoadRs.dll", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-        // --- position 2 ---
         public static extern int /*CTINTRFCRESULT*/ CTGetNativeLanguageNameFromLocaleName
         (
             [In, MarshalAs(UnmanagedType.LPWStr)] string lpcwszLocaleName,  /* Locale Name(e.x. "en-US", corresponding to LocaleID 1033) */
